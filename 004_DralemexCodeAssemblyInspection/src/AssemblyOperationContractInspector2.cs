@@ -1,6 +1,5 @@
 using Dralemex.Code.Contracts.EventArguments;
 using Dralemex.Code.Contracts.Inspection;
-using Dralemex.Code.Contracts.Source;
 using Dralemex.Code.Model;
 using System;
 using System.Collections.Concurrent;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Collections.Concurrent;
+using System.Runtime.Serialization;
 
 namespace Dralemex.Code.Model
 {
@@ -36,6 +37,7 @@ namespace Dralemex.Code.Model
         /// locking; it is exposed only as IEnumerable so callers add through AddMethod or
         /// AddMethods.
         /// </summary>
+        [NonSerialized]
         private ConcurrentQueue<Method> methods = null;
         /// <summary>
         /// Gets the methods specified on this interface.
@@ -86,7 +88,14 @@ namespace Dralemex.Code.Model
             }
         }
 
+        [NonSerialized]
         private ConcurrentQueue<string> serviceKnownTypes = null;
+        /// <summary>
+        /// The queues cross serialization (the inspector's AppDomain) as these arrays, since not
+        /// every runtime can serialize a ConcurrentQueue.
+        /// </summary>
+        private Method[] serializedMethods = null;
+        private string[] serializedServiceKnownTypes = null;
         /// <summary>
         /// Gets the service known types.
         /// </summary>
@@ -103,6 +112,19 @@ namespace Dralemex.Code.Model
             // Both queues are created here so Methods and ServiceKnownTypes are never null.
             methods = new ConcurrentQueue<Method>();
             serviceKnownTypes = new ConcurrentQueue<string>();
+        }
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            serializedMethods = methods.ToArray();
+            serializedServiceKnownTypes = serviceKnownTypes.ToArray();
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            methods = new ConcurrentQueue<Method>(serializedMethods);
+            serviceKnownTypes = new ConcurrentQueue<string>(serializedServiceKnownTypes);
         }
         /// <summary>
         /// Adds the specified method.

@@ -21,6 +21,11 @@ namespace Dralemex.Code.Contracts.Generation
         /// Returns at once; completion, files or error arrive through ProcessFinished.
         /// </summary>
         void GenerateAsync();
+
+        /// <summary>
+        /// Blocks until the files are written; returns them per destination project.
+        /// </summary>
+        Dictionary<string, List<GeneratedFile>> Generate();
         void Cancel();
     }
 }

@@ -15,6 +15,11 @@ namespace Dralemex.Code.Contracts.Inspection
         IEnumerable<Namespace> Namespaces { get; }
 
         /// <summary>
+        /// Blocks until the inspection ends and returns the namespaces found, keyed by name.
+        /// </summary>
+        Dictionary<string, Namespace> GetInterfaces(string clientBase, string serviceContractsNamespace);
+
+        /// <summary>
         /// Returns at once; namespaces found arrive through ProcessFinished, failures through its
         /// Error.
         /// </summary>

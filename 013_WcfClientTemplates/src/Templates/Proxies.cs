@@ -48,12 +48,12 @@ namespace WcfClientTemplates.Templates
             return GenerationEnvironment.ToString();
         }
 
-        private void WriteValue(object value)
+        protected void WriteValue(object value)
         {
             Write(ToStringHelper.ToStringWithCulture(value));
         }
 
-        private void WriteClassDeclaration(Interface y)
+        protected void WriteClassDeclaration(Interface y)
         {
             WriteValue(y.ClassName);
             Write("Client: ");
@@ -64,7 +64,7 @@ namespace WcfClientTemplates.Templates
             WriteValue(y.Name);
         }
 
-        private void WriteConstructors(Interface y)
+        protected void WriteConstructors(Interface y)
         {
             if (y.ClientBaseName != "System.ServiceModel.ClientBase")
             {

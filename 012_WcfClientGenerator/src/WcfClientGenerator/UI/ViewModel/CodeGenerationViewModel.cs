@@ -77,7 +77,7 @@ namespace WcfClientGenerator.UI.ViewModel
         /// <summary>
         /// Assembly that provides functionality to get contracts using reflection.
         /// </summary>
-        private const string AssemblyInspectionModule = "Dralemex.Code.AssemblyInspection.v2.dll";
+        private const string AssemblyInspectionModule = "Dralemex.Code.AssemblyInspection.dll";
         #endregion
 
         #region Events
