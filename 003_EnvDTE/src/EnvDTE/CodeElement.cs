@@ -8,7 +8,6 @@ namespace EnvDTE
     [ComImport]
     [Guid("0cfbc2b6-0d4e-11d3-8997-00c04f688dde")]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     public interface CodeElement
     {
         /// <summary>The name of the element.</summary>
@@ -27,7 +26,6 @@ namespace EnvDTE
     /// <summary>The CodeElements interface represents the collection of code model elements contained in the parent collection object.</summary>
     [ComImport]
     [Guid("0cfbc2b5-0d4e-11d3-8997-00c04f688dde")]
-    [TypeIdentifier]
     [DefaultMember("Item")]
     public interface CodeElements : IEnumerable
     {
@@ -49,7 +47,6 @@ namespace EnvDTE
     /// <summary>The CodeFunction interface indicates that the CodeElement being returned by the Parent of the parent CodeElement (cast to CodeFunction) is a function.</summary>
     [ComImport]
     [Guid("0cfbc2b9-0d4e-11d3-8997-00c04f688dde")]
-    [TypeIdentifier]
     [DefaultMember("Name")]
     public interface CodeFunction
     {
@@ -75,7 +72,6 @@ namespace EnvDTE
     /// <summary>The CodeParameter interface indicates that the CodeElement being returned by the Parent of the parent CodeElement (cast to CodeParameter) is a parameter of a CodeFunction.</summary>
     [ComImport]
     [Guid("0cfbc2bd-0d4e-11d3-8997-00c04f688dde")]
-    [TypeIdentifier]
     [DefaultMember("Name")]
     public interface CodeParameter
     {
@@ -93,7 +89,6 @@ namespace EnvDTE
     /// <summary>The CodeTypeRef interface specifies the variable type of a code element such as a property or function.</summary>
     [ComImport]
     [Guid("0cfbc2bc-0d4e-11d3-8997-00c04f688dde")]
-    [TypeIdentifier]
     public interface CodeTypeRef
     {
         /// <summary>Gets the type of data for the specified object as a string.</summary>

@@ -8,7 +8,6 @@ namespace EnvDTE
     /// <summary>The ConfigurationManager interface manages configurations, also known as build configurations.</summary>
     [ComImport]
     [Guid("9043fda1-345b-4364-900f-bc8598eb8e4f")]
-    [TypeIdentifier]
     [DefaultMember("Item")]
     public interface ConfigurationManager : IEnumerable
     {

@@ -5,7 +5,6 @@ namespace EnvDTE
     /// <summary>The FileCodeModel interface models a source code file.</summary>
     [ComImport]
     [Guid("ed1a3f99-4477-11d3-89bf-00c04f688dde")]
-    [TypeIdentifier]
     public interface FileCodeModel
     {
         /// <summary>Gets the collection of all top-level code model elements defined within the code file.</summary>

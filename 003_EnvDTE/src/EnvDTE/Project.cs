@@ -6,7 +6,6 @@ namespace EnvDTE
     /// <summary>The Project interface represents a project - that is, an entity of the Solution that contains ProjectItem objects and represents the project in Visual Studio.</summary>
     [ComImport]
     [Guid("866311e6-c887-4143-9833-645f5b93f6f1")]
-    [TypeIdentifier]
     [DefaultMember("Name")]
     public interface Project
     {

@@ -6,7 +6,6 @@ namespace EnvDTE
     /// <summary>The ProjectItem interface represents a project item, such as a file in the project.</summary>
     [ComImport]
     [Guid("0b48100a-473e-433c-ab8f-66b9739ab620")]
-    [TypeIdentifier]
     [DefaultMember("Name")]
     public interface ProjectItem
     {

@@ -7,7 +7,6 @@ namespace EnvDTE
     /// <summary>The ProjectItems interface manipulates a collection of ProjectItem objects, each of which represents a project item such as a file located within the project.</summary>
     [ComImport]
     [Guid("8e2f1269-185e-43c7-8899-950ad2769ccf")]
-    [TypeIdentifier]
     [DefaultMember("Item")]
     public interface ProjectItems : IEnumerable
     {

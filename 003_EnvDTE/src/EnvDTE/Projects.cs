@@ -7,7 +7,6 @@ namespace EnvDTE
     /// <summary>The Projects interface represents a collection of Project objects in the Solution</summary>
     [ComImport]
     [Guid("e3ec0add-31b3-461f-8303-8a5e6931257a")]
-    [TypeIdentifier]
     [DefaultMember("Item")]
     public interface Projects : IEnumerable
     {

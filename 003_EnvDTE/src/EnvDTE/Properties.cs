@@ -7,7 +7,6 @@ namespace EnvDTE
     /// <summary>The Properties interface represents a collection of Property objects, each of which represents properties for a project item.</summary>
     [ComImport]
     [Guid("4cc8ccf5-a926-4646-b17f-b4940caed472")]
-    [TypeIdentifier]
     [DefaultMember("Item")]
     public interface Properties : IEnumerable
     {

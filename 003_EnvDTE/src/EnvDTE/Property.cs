@@ -6,7 +6,6 @@ namespace EnvDTE
     /// <summary>The Property interface represents a single property and provides access to its name, value, and other characteristics.</summary>
     [ComImport]
     [Guid("7b988e06-2581-485e-9322-04881e0600d0")]
-    [TypeIdentifier]
     [DefaultMember("Value")]
     public interface Property
     {

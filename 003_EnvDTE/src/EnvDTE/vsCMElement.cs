@@ -7,7 +7,6 @@ namespace EnvDTE
     /// <summary>
     /// The vsCMElement enumeration defines values that represent the different types of Visual Studio elements supported by the code model.
     /// </summary>
-    [TypeIdentifier("80cc9f66-e7d8-4ddd-85b6-d9e6cd0e93e2", "EnvDTE.vsCMElement")]
     public enum vsCMElement
     {
         /// <summary>

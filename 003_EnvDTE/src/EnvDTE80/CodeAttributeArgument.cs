@@ -11,7 +11,6 @@ namespace EnvDTE80
     /// The CodeAttributeArgument interface represents a single argument of a code attribute.
     /// </summary>
     [Guid("80F4779B-835D-4873-8356-2F34A759A514")]
-    [TypeIdentifier]
     [DefaultMember("Name")]
     [ComImport]
     public interface CodeAttributeArgument

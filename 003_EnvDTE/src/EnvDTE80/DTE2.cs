@@ -10,7 +10,6 @@ namespace EnvDTE80
     /// <summary>
     /// The DTE2 object is the top-level object in the Visual Studio automation model and contains all the other objects in the object model, including the Solution, Properties, ToolWindows, Commands, and other objects.
     /// </summary>
-    [TypeIdentifier]
     [Guid("2EE1E9FA-0AFE-4348-A89F-ED9CB45C99CF")]
     [ComImport]
     [DefaultMember("Name")]
@@ -22,7 +21,7 @@ namespace EnvDTE80
         Solution Solution
         {
             // DispId 209 and the interface marshalling must match the automation model, since this
-            // embedded type is matched by Guid and identifier rather than by assembly, and callers
+            // type is matched to the host object by Guid rather than by assembly, and callers
             // receive the live solution object.
             [DispId(209)]
             [return: MarshalAs(UnmanagedType.Interface)]

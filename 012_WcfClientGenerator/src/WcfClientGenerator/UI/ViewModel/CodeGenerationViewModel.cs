@@ -19,6 +19,7 @@ using Dralemex.Code.Contracts;
 using Dralemex.Code.Contracts.EventArguments;
 using Dralemex.Code.Contracts.Generation;
 using Dralemex.Code.Contracts.Inspection;
+using Dralemex.Code.Inspection;
 using Dralemex.Code.Model;
 using WcfClientGenerator.Model.Common;
 using WcfClientGenerator.Model.Config;
@@ -406,6 +407,21 @@ namespace WcfClientGenerator.UI.ViewModel
             return true;
         }
 
+        private void StartProcess()
+        {
+            // The contracts assembly is the contracts project's output, found as
+            // ProjectInspector.HasOutputFile finds it.
+            var project = new ProjectInspector(this.applicationObject).FindProject(this.config.ContractsProjectName);
+            var outputPath = project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value as string;
+            var outputFileName = project.Properties.Item("OutputFileName").Value as string;
+            var assemblyPath = Path.Combine(Path.Combine(Path.GetDirectoryName(project.FullName), outputPath), outputFileName);
+
+            if (this.config.UseGeneratorService)
+                this.StartRemoteGenerationProcess(assemblyPath);
+            else
+                this.StartLocalGenerationProcess(assemblyPath);
+        }
+
         private void StartRemoteGenerationProcess(string assemblyPath)
         {
             // Only the file name is sent to the service, as ContractsAssemblyFileName. The
@@ -567,6 +583,26 @@ namespace WcfClientGenerator.UI.ViewModel
                 else if (this.IsSyncProjectFile(path))
                     this.AddFileToSyncProjects(path);
             }
+        }
+
+        private void AddFilesToProjects(List<string> fileNames)
+        {
+            // The generated files sit in GenerationFolder; each goes where the folder overload
+            // sends it.
+            foreach (string fileName in fileNames)
+            {
+                var path = Path.Combine(this.config.GenerationFolder, fileName);
+                if (this.IsAsyncProjectFile(path))
+                    this.AddFileToAsyncProjects(path);
+                else if (this.IsSyncProjectFile(path))
+                    this.AddFileToSyncProjects(path);
+            }
+        }
+
+        private void AddFilesToProjects(List<string> projectNames, string filePath)
+        {
+            var projectInspector = new ProjectInspector(this.applicationObject);
+            projectNames.ForEach(projectName => projectInspector.AddFileToProject(projectInspector.FindProject(projectName), filePath));
         }
 
         private void AddFileToSyncProjects(string filePath)
@@ -915,11 +951,9 @@ namespace WcfClientGenerator.UI.ViewModel
 
         private void OnContractInspectorProgressChanged(object sender, ProgressEventArgs e)
         {
-            Dispatcher.CurrentDispatcher.Invoke(new Action(() =>
-            {
-                this.Message = e.Message;
-            }
-             ), null);
+            // NotifyPropertyChanged already raises the change on the UI thread's context; the
+            // current thread's own dispatcher would only run this inline.
+            this.Message = e.Message;
         }
         #endregion
     }

@@ -52,6 +52,20 @@ namespace WcfClientGenerator.UI.ViewModel
         private bool isClosed;
         #endregion
 
+        #region Constructors
+        /// <summary>
+        /// Follows the given configuration and selects its current client configuration.
+        /// </summary>
+        public ConfigurationsViewModel(WcfClientGeneratorConfig configuration, DTE2 applicationObject, Window ownerWindow)
+        {
+            Configuration = configuration;
+            this.applicationObject = applicationObject;
+            this.ownerWindow = ownerWindow;
+            this.projectInspector = new ProjectInspector(applicationObject);
+            ChangeSelectedConfiguration();
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// Gets or sets the Configuration.

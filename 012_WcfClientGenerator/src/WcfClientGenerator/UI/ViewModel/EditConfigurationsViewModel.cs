@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WcfClientGenerator.UI.Command;
 using System.Collections.ObjectModel;
-using WcfClientGenerator.Model.Parameter;
 using System.Windows.Input;
 using Addins.UI.ViewModel;
 using WcfClientGenerator.Model.Config;
@@ -11,6 +10,7 @@ using WcfClientGenerator.Model.Common;
 using System.Windows.Controls;
 using EnvDTE;
 using EnvDTE80;
+using Dralemex.Code.Inspection;
 using WcfClientGenerator.UI.UserControls;
 using WcfClientGenerator.UI.Util;
 using System.Windows.Media;
@@ -778,6 +778,15 @@ namespace WcfClientGenerator.UI.ViewModel
                 });
             }
             return projects;
+        }
+
+        /// <summary>
+        /// Lists the solution's projects, those in solution folders included, for the project
+        /// selection view.
+        /// </summary>
+        private void CreateSolutionProjectCollection()
+        {
+            this.solutionProjects = new ProjectInspector(this.applicationObject).GetSolutionProjects();
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ namespace EnvDTE
     /// without shipping the EnvDTE assembly.
     /// </summary>
     [System.Runtime.InteropServices.GuidAttribute("63EB5C39-CA8F-498E-9A66-6DD4A27AC95B")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Reflection.DefaultMemberAttribute("Name")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface Document

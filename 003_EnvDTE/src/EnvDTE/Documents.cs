@@ -5,7 +5,6 @@ namespace EnvDTE
     /// the default member.
     /// </summary>
     [System.Runtime.InteropServices.GuidAttribute("9E2CF3EA-140F-413E-BD4B-7D46740CD2F4")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Reflection.DefaultMemberAttribute("Item")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface Documents : System.Collections.IEnumerable
