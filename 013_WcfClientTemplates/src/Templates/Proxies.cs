@@ -37,10 +37,7 @@ namespace WcfClientTemplates.Templates
                     WriteClassDeclaration(y);
                     Write("\r\n    {\r\n\t\t");
                     WriteConstructors(y);
-                    foreach (Method z in y.Methods)
-                    {
-                        WriteOperation(y, z);
-                    }
+                    WriteOperations(y);
                     Write("\t");
                 }
                 Write("\t\r\n}\r\n");
@@ -64,7 +61,7 @@ namespace WcfClientTemplates.Templates
             WriteValue(y.Name);
         }
 
-        protected void WriteConstructors(Interface y)
+        private void WriteConstructors(Interface y)
         {
             if (y.ClientBaseName != "System.ServiceModel.ClientBase")
             {
@@ -85,6 +82,17 @@ namespace WcfClientTemplates.Templates
             Write("    \t\t\t\r\n\t\tpublic ");
             WriteValue(y.ClassName);
             Write("Client(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : \r\n\t\t\tbase(binding, remoteAddress) {\r\n\t\t}\r\n\t}\r\n\r\n        ");
+        }
+
+        /// <summary>
+        /// Writes the client members of each operation after the constructors.
+        /// </summary>
+        protected virtual void WriteOperations(Interface y)
+        {
+            foreach (Method z in y.Methods)
+            {
+                WriteOperation(y, z);
+            }
         }
 
         private void WriteOperation(Interface y, Method z)
