@@ -11,7 +11,6 @@ using System.Security.Policy;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using System.Windows.Threading;
 using Addins.UI.ViewModel;
 using EnvDTE;
 using EnvDTE80;
