@@ -40,5 +40,8 @@ namespace TestContracts.Catalog.Contracts
     {
         [OperationContract]
         string GetName(int id);
+
+        [OperationContract]
+        int Count();
     }
 }

@@ -127,7 +127,7 @@ foreach(Method m in i.Methods){
             
             #line default
             #line hidden
-            this.Write(", System.AsyncCallback callback, object asyncState);\r\n        ");
+            this.Write((m.Parameters.Count > 0 ? ", " : "") + "System.AsyncCallback callback, object asyncState);\r\n        ");
             
             #line 19 "D:\Work\github\WCFClientProxyGenerator\WCFProxyGenerator\Dralemex.CodeGen\TemplateEngine\Templates\Interfaces.tt"
             this.Write(this.ToStringHelper.ToStringWithCulture(m.ReturnType));

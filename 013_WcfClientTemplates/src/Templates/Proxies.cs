@@ -129,11 +129,11 @@ namespace WcfClientTemplates.Templates
             WriteValue(name);
             Write("Async(");
             WriteValue(z.Arguments);
-            Write(", null);\r\n        }\r\n\r\n        public void ");
+            Write((z.Parameters.Count > 0 ? ", " : "") + "null);\r\n        }\r\n\r\n        public void ");
             WriteValue(name);
             Write("Async(");
             WriteValue(z.ParametersAsString);
-            Write(", object userState)\r\n        {\r\n            if ((this.onBegin");
+            Write((z.Parameters.Count > 0 ? ", " : "") + "object userState)\r\n        {\r\n            if ((this.onBegin");
             WriteValue(name);
             Write("Delegate == null))\r\n            {\r\n                this.onBegin");
             WriteValue(name);
@@ -172,11 +172,11 @@ namespace WcfClientTemplates.Templates
             WriteValue(name);
             Write("(");
             WriteValue(z.ParametersAsString);
-            Write(", System.AsyncCallback callback, object asyncState)\r\n        {\r\n            return base.Channel.Begin");
+            Write((z.Parameters.Count > 0 ? ", " : "") + "System.AsyncCallback callback, object asyncState)\r\n        {\r\n            return base.Channel.Begin");
             WriteValue(name);
             Write("(");
             WriteValue(z.Arguments);
-            Write(", callback, asyncState);\r\n        }\r\n\r\n");
+            Write((z.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n\r\n");
             Write("        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]\r\n        ");
             WriteValue(z.ReturnType);
             Write(" ");
@@ -219,7 +219,7 @@ namespace WcfClientTemplates.Templates
             WriteValue(name);
             Write("(");
             WriteValue(z.Arguments);
-            Write(", callback, asyncState);\r\n        }\r\n    \r\n");
+            Write((z.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n    \r\n");
 
             Write("        private object[] OnEnd");
             WriteValue(name);
