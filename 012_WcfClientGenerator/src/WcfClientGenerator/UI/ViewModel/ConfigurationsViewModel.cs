@@ -310,7 +310,7 @@ namespace WcfClientGenerator.UI.ViewModel
         /// <returns>Returns true if validation is correct. Otherwise returns false.</returns>
         private bool ValidateConfiguration(WcfClientConfiguration clientConfiguration)
         {
-            bool configurationIsValid = true;
+            bool configurationIsValid = false;
             // The message is cleared up front so a configuration that passes never shows a stale
             // message.
             this.ValidationMessage = null;
@@ -380,7 +380,7 @@ namespace WcfClientGenerator.UI.ViewModel
                                 }
                                 // STEP 7 : Validates client base name.
                                 if (String.IsNullOrWhiteSpace(clientConfiguration.ClientBaseName))
-                                    sb.AppendLine(AppResources.invalidTemplatesCodebase);
+                                    sb.AppendLine(AppResources.noClientBaseName);
     
                                 // STEP 8 : Validates the generation folder exists.
 	                            if(String.IsNullOrWhiteSpace(clientConfiguration.GenerationFolder)
@@ -396,8 +396,8 @@ namespace WcfClientGenerator.UI.ViewModel
 	                            		)
 	                                sb.AppendLine(AppResources.invalidGeneratorServiceUrlMessage);	                            	
 
-                                // Only this branch can leave the result true; every earlier
-                                // failure branch keeps the initial true value while setting a
+                                // Only this branch can set the result true; every earlier
+                                // failure branch keeps the initial false value while setting a
                                 // message.
                                 configurationIsValid = sb.Length == 0;
 
