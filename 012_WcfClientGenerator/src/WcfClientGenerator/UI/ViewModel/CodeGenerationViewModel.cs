@@ -441,7 +441,7 @@ namespace WcfClientGenerator.UI.ViewModel
 
             try
             {
-                this.Message = WcfClientGenerator.UI.Resx.AppResources.requestingGenerationMessage;
+                this.Message = string.Format(WcfClientGenerator.UI.Resx.AppResources.requestingGenerationMessage, new Uri(this.config.GeneratorServiceUrl).Host);
                 this.ProcessStatus = UI.ProcessStatus.Analyzing;
                 var managedContractPath = Path.Combine(this.config.GenerationFolder, ContractsPackageName);
                 // Packs every top-level *.dll in the contracts assembly's folder, so dependencies

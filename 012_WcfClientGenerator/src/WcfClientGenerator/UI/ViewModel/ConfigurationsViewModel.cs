@@ -93,8 +93,9 @@ namespace WcfClientGenerator.UI.ViewModel
                 }
 
                 // ClientConfigurations is computed from the configuration, so the view is notified
-                // of it here rather than of Configuration itself.
+                // of it first, then of Configuration so the selection binding follows the new instance.
                 NotifyPropertyChanged("ClientConfigurations");
+                NotifyPropertyChanged("Configuration");
             }
         }
 

@@ -380,7 +380,7 @@ namespace WcfClientGenerator.UI.ViewModel
                             // Deletion is two-step: this shows the message view bound to this
                             // model, and its confirm button runs whatever ConfirmCommand holds,
                             // here the delete command.
-                            this.Message = AppResources.confirmDeleteMessage;
+                            this.Message = string.Format(AppResources.confirmDeleteMessage, this.SelectedConfiguration != null ? this.SelectedConfiguration.Name : null);
                             this.ConfirmCommand = this.DeleteConfigurationCommand;
                             this.MessageBox = new UserControls.MessageView()
                             {
