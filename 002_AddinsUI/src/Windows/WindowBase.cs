@@ -44,10 +44,10 @@ namespace Addins.UI.Windows
                 hitTestResults.Clear();
                 VisualTreeHelper.HitTest(this, null, new HitTestResultCallback(GatherHitTestResults), new PointHitTestParameters(e.GetPosition(this)));
 
-                if (hitTestResults.Count > 0)    //Move only when clicked (components like Rectangles) within the actual body of the window
+                if (hitTestResults.Count > 0 && Mouse.LeftButton == MouseButtonState.Pressed)    //Move only when clicked (components like Rectangles) within the actual body of the window
                 {
                     // DragMove throws unless the left button is down, so other buttons over a
-                    // Rectangle need care here.
+                    // Rectangle don't drag.
                     DragMove();
                 }
                 
@@ -119,7 +119,7 @@ namespace Addins.UI.Windows
             hitTestResults.Clear();
             VisualTreeHelper.HitTest(this, null, new HitTestResultCallback(GatherHitTestResults), new PointHitTestParameters(e.GetPosition(this)));
 
-            if (hitTestResults.Count > 0)    //Move only when clicked (components like Rectangles) within the actual body of the window
+            if (hitTestResults.Count > 0 && Mouse.LeftButton == MouseButtonState.Pressed)    //Move only when clicked (components like Rectangles) within the actual body of the window
             {
                 DragMove();
             }
