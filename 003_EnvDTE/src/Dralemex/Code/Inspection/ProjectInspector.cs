@@ -138,7 +138,17 @@ namespace Dralemex.Code.Inspection
         }
         public bool HasOutputFile(string projectName)
         {
-            bool res = false;
+            string file = this.GetOutputFile(projectName);
+            return file != null && File.Exists(file);
+        }
+
+        /// <summary>
+        /// The path of the project's build output in its active configuration, or null when the
+        /// project or its output properties are missing.
+        /// </summary>
+        public string GetOutputFile(string projectName)
+        {
+            string file = null;
             Project p = this.FindProject(projectName);
             if (p != null)
             {
@@ -152,12 +162,11 @@ namespace Dralemex.Code.Inspection
                 {
                     // OutputPath is relative to the project folder, e.g. C:\Src\App plus
                     // bin\Debug\ plus App.dll gives C:\Src\App\bin\Debug\App.dll.
-                    string file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(p.FullName), (outputPath.Value as string));
+                    file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(p.FullName), (outputPath.Value as string));
                     file = System.IO.Path.Combine(file, outputFileName.Value as string);
-                    res= File.Exists(file);
                 }
             }
-            return res;
+            return file;
         }
 
         #endregion

@@ -408,12 +408,8 @@ namespace WcfClientGenerator.UI.ViewModel
 
         private void StartProcess()
         {
-            // The contracts assembly is the contracts project's output, found as
-            // ProjectInspector.HasOutputFile finds it.
-            var project = new ProjectInspector(this.applicationObject).FindProject(this.config.ContractsProjectName);
-            var outputPath = project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value as string;
-            var outputFileName = project.Properties.Item("OutputFileName").Value as string;
-            var assemblyPath = Path.Combine(Path.Combine(Path.GetDirectoryName(project.FullName), outputPath), outputFileName);
+            // The contracts assembly is the contracts project's output.
+            var assemblyPath = new ProjectInspector(this.applicationObject).GetOutputFile(this.config.ContractsProjectName);
 
             if (this.config.UseGeneratorService)
                 this.StartRemoteGenerationProcess(assemblyPath);
@@ -575,27 +571,27 @@ namespace WcfClientGenerator.UI.ViewModel
             this.CloseOpenFiles(files.Select(path => Path.GetFileName(path)).ToList());
             foreach (string path in files)
             {
-                // Async names are checked first, so a name configured for both kinds goes only to
-                // async projects. Files matching no configured name are ignored.
-                if (this.IsAsyncProjectFile(path))
-                    this.AddFileToAsyncProjects(path);
-                else if (this.IsSyncProjectFile(path))
-                    this.AddFileToSyncProjects(path);
+                this.AddFileToProjects(path);
             }
         }
 
         private void AddFilesToProjects(List<string> fileNames)
         {
-            // The generated files sit in GenerationFolder; each goes where the folder overload
-            // sends it.
+            // The generated files sit in GenerationFolder.
             foreach (string fileName in fileNames)
             {
-                var path = Path.Combine(this.config.GenerationFolder, fileName);
-                if (this.IsAsyncProjectFile(path))
-                    this.AddFileToAsyncProjects(path);
-                else if (this.IsSyncProjectFile(path))
-                    this.AddFileToSyncProjects(path);
+                this.AddFileToProjects(Path.Combine(this.config.GenerationFolder, fileName));
             }
+        }
+
+        private void AddFileToProjects(string path)
+        {
+            // Async names are checked first, so a name configured for both kinds goes only to
+            // async projects. Files matching no configured name are ignored.
+            if (this.IsAsyncProjectFile(path))
+                this.AddFileToAsyncProjects(path);
+            else if (this.IsSyncProjectFile(path))
+                this.AddFileToSyncProjects(path);
         }
 
         private void AddFilesToProjects(List<string> projectNames, string filePath)
