@@ -137,7 +137,8 @@ namespace WcfCGServices.Library
             try
             {
                 var task = new Task(UnloadInspectorAppDomain);
-                var timer = new Timer(_ => task.Start(), null, 100, Timeout.Infinite);
+                // Task.Delay keeps its timer rooted until it fires, so the unload always starts.
+                Task.Delay(100).ContinueWith(_ => task.Start());
             }
             catch (Exception ex)
             {
@@ -169,6 +170,24 @@ namespace WcfCGServices.Library
                 if (Directory.Exists(tempPath)) Directory.Delete(tempPath, true);
                 Directory.CreateDirectory(tempPath);
 
+                // Registered as soon as the folder exists, so a failing request removes it too.
+                FileStream proxiesPackageStream = null;
+                OperationContext.Current.OperationCompleted += (sender, e) =>
+                {
+                    if (proxiesPackageStream != null) proxiesPackageStream.Close();
+                    if (Directory.Exists(tempPath))
+                    {
+                        try
+                        {
+                            Directory.Delete(tempPath, true);
+                        }
+                        catch (Exception ex)
+                        {
+                            Debug.WriteLine(ex.StackTrace);
+                        }
+                    }
+                };
+
                 string receivedPackagePath = Path.Combine(tempPath, ReceivedPackageFileName);
                 using (var destinationStream = File.Open(receivedPackagePath, FileMode.Create, FileAccess.Write))
                 {
@@ -182,9 +201,19 @@ namespace WcfCGServices.Library
                 
                 
                 // generateSource
-                IOperationContractInspector contractInspector = CreateInspector(assemblyFilePath, "Dralemex.Code.AssemblyInspection.AssemblyOperationContractInspector2", "Dralemex.Code.AssemblyInspection.dll");
-                var namespaces = contractInspector.GetInterfaces(request.Arguments.ClientBaseName, request.Arguments.ServiceContractsNamespace);
-                UnloadInspector(ref contractInspector);
+                IOperationContractInspector contractInspector = null;
+                Dictionary<string, Namespace> namespaces;
+                try
+                {
+                    contractInspector = CreateInspector(assemblyFilePath, "Dralemex.Code.AssemblyInspection.AssemblyOperationContractInspector2", "Dralemex.Code.AssemblyInspection.dll");
+                    namespaces = contractInspector.GetInterfaces(request.Arguments.ClientBaseName, request.Arguments.ServiceContractsNamespace);
+                }
+                finally
+                {
+                    // Also when the assembly can't be inspected, so the domain and the resolve
+                    // handler are released.
+                    UnloadInspector(ref contractInspector);
+                }
 
                 TemplateGenerator.Namespaces = namespaces.Values.AsEnumerable();
 
@@ -213,24 +242,8 @@ namespace WcfCGServices.Library
                 PackResult(tempPath, proxiesPackagePath);
 
                 //responseDelivering
-                var proxiesPackageStream = File.OpenRead(proxiesPackagePath);
+                proxiesPackageStream = File.OpenRead(proxiesPackagePath);
                 response.ResponseData = proxiesPackageStream;
-
-                OperationContext.Current.OperationCompleted += (sender, e) =>
-                {
-                    if (proxiesPackageStream != null) proxiesPackageStream.Close();
-                    if (Directory.Exists(tempPath))
-                    {
-                        try
-                        {
-                            Directory.Delete(tempPath, true);
-                        }
-                        catch (Exception ex)
-                        {
-                            Debug.WriteLine(ex.StackTrace);
-                        }
-                    }
-                };
             }
             return response;
         }
@@ -318,6 +331,9 @@ namespace WcfCGServices.Library
                 System.Diagnostics.Debug.WriteLine(ex.StackTrace);
                 container.Dispose();
                 container = null;
+                // Without a template generator no request can be served, so the failure is the
+                // caller's answer.
+                throw;
             }
         }
 

@@ -250,11 +250,18 @@ namespace WcfCGServicesHost {
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void OnCallLoggerIdle(object sender, EventArgs e) {
-            // Invoke blocks the calling service thread until the UI update finishes. Each call
-            // therefore waits on the dispatcher both on entry and before its reply.
-            this.Dispatcher.Invoke(new System.Action(() => {
+            // BeginInvoke queues the UI update without blocking the service thread, so a call
+            // still running while StopServices closes the host on the UI thread can finish. An
+            // update that runs after the icon is disposed at closing does nothing.
+            this.Dispatcher.BeginInvoke(new System.Action(() => {
+                if(this.notifyIcon == null)
+                    return;
                 this.txtMessage.Text = "Idle";
-                this.notifyIcon.Icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconIdle.ico"));
+                using(var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconIdle.ico")) {
+                    Icon previousIcon = this.notifyIcon.Icon;
+                    this.notifyIcon.Icon = new Icon(iconStream);
+                    previousIcon.Dispose();
+                }
                 this.ShowStatusImage(MainWindow.IdleImageUri);
 
                 Storyboard storyboard = (Storyboard)this.Resources["progressStoryboard"];
@@ -268,9 +275,15 @@ namespace WcfCGServicesHost {
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void OnCallLoggerBusy(object sender, EventArgs e) {
-            this.Dispatcher.Invoke(new System.Action(() => {
+            this.Dispatcher.BeginInvoke(new System.Action(() => {
+                if(this.notifyIcon == null)
+                    return;
                 this.txtMessage.Text = "Busy";
-                this.notifyIcon.Icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconBusy.ico"));
+                using(var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconBusy.ico")) {
+                    Icon previousIcon = this.notifyIcon.Icon;
+                    this.notifyIcon.Icon = new Icon(iconStream);
+                    previousIcon.Dispose();
+                }
                 this.ShowStatusImage(MainWindow.ProgressImageUri);
 
                 Storyboard storyboard = (Storyboard)this.Resources["progressStoryboard"];
@@ -389,9 +402,10 @@ namespace WcfCGServicesHost {
         /// <param name="correlationState">The correlation object returned from the <see cref="M:System.ServiceModel.Dispatcher.IDispatchMessageInspector.AfterReceiveRequest(System.ServiceModel.Channels.Message@,System.ServiceModel.IClientChannel,System.ServiceModel.InstanceContext)"/> method.</param>
         public void BeforeSendReply(ref System.ServiceModel.Channels.Message reply, object correlationState) {
             DateTime time = DateTime.MinValue;
-            // Idle is raised after every reply that pops an entry, even while other calls are
-            // still in flight. A reply with nothing on the stack raises nothing.
-            if(callStack.TryPop(out time) && this.Idle != null)
+            // Idle is raised after the reply that pops the last entry, so overlapping calls keep
+            // the busy state until the final one replies. A reply with nothing on the stack raises
+            // nothing.
+            if(callStack.TryPop(out time) && callStack.IsEmpty && this.Idle != null)
                 this.Idle(this, EventArgs.Empty);
         }
     }

@@ -40,9 +40,9 @@ namespace WcfClientGenerator.UI
                 // Collects every rectangle under the cursor, not just the topmost element.
                 VisualTreeHelper.HitTest(this, null, new HitTestResultCallback((r) => this.GatherHitTestResults(r)), new PointHitTestParameters(e.GetPosition(this)));
 
-                // The window is dragged only when the press lands on a rectangle; other clicks are
-                // ignored.
-                if (hitTestResults.Count > 0)
+                // The window is dragged only when the left button lands on a rectangle; other
+                // clicks are ignored, since DragMove throws unless the left button is down.
+                if (hitTestResults.Count > 0 && Mouse.LeftButton == MouseButtonState.Pressed)
                 {
                     this.DragMove();
                 }
@@ -108,7 +108,7 @@ namespace WcfClientGenerator.UI
             hitTestResults.Clear();
             VisualTreeHelper.HitTest(this, null, new HitTestResultCallback((r) => this.GatherHitTestResults(r)), new PointHitTestParameters(e.GetPosition(this)));
 
-            if (hitTestResults.Count > 0)
+            if (hitTestResults.Count > 0 && Mouse.LeftButton == MouseButtonState.Pressed)
             {
                 this.DragMove();
             }

@@ -443,11 +443,11 @@ namespace WcfClientGenerator.Model.Config
                         }
                         else
                         {
-                            // Equal counts are compared as sets: Intersect removes duplicates, so
-                            // ["a","a"] against ["a","b"] gives an intersection of 1, not 2, and
-                            // reads as different, while the order of items is ignored.
+                            // Equal counts are compared sorted, so the order of items is ignored
+                            // while repeated items count: ["a","a"] equals ["a","a"] but differs
+                            // from ["a","b"].
                             if ((list1.Count > 0) && (list2.Count > 0))
-                                if (list1.Intersect (list2).Count () != list1.Count)
+                                if (!list1.OrderBy (item => item, StringComparer.Ordinal).SequenceEqual (list2.OrderBy (item => item, StringComparer.Ordinal)))
                                     differ = true;
                         }
 

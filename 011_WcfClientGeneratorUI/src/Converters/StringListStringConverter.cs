@@ -20,9 +20,11 @@ namespace WcfClientGenerator.UI.Converters
             if (stringList != null)
             {
                 StringBuilder returnBuilder = new StringBuilder();
+                bool first = true;
                 foreach (string item in stringList)
                 {
-                    returnBuilder.AppendFormat((returnBuilder.Length > 0) ? ";{0}" : "{0}", item);
+                    returnBuilder.AppendFormat(first ? "{0}" : ";{0}", item);
+                    first = false;
                 }
                 returnValue = returnBuilder.ToString();
             }

@@ -19,10 +19,12 @@ namespace WcfClientGenerator.UI.Converters
       if (strList != null)
       {
         StringBuilder sb = new StringBuilder();
+        bool first = true;
         foreach (string av in strList)
         {
-          // The separator goes only between items, so ["a","b"] gives "a;b".
-          sb.AppendFormat(sb.Length > 0 ? ";{0}" : "{0}", av);
+          // The separator goes only between items, so ["a","b"] gives "a;b" and ["","b"] gives ";b".
+          sb.AppendFormat(first ? "{0}" : ";{0}", av);
+          first = false;
         }
         output = sb.ToString();
       }

@@ -22,7 +22,7 @@ namespace WcfClientGenerator.UI.Util
       Color green  = Color.FromRgb(0x00, 0xFF, 0x00);
       Color blue   = Color.FromRgb(0x00, 0x00, 0xFF);
       Color red    = Color.FromRgb(0xFF, 0x00, 0x00);
-      Color teal   = Color.FromRgb(0x00, 0x80, 0x00); 
+      Color teal   = Color.FromRgb(0x00, 0x80, 0x80); 
 
       colors = new Color[] { orange, brown, pink, green, blue, red, teal };
     }

@@ -435,6 +435,7 @@ namespace WcfClientGenerator.UI.ViewModel
                 return;
             }
 
+            FileStream packageStream = null;
             try
             {
                 this.Message = string.Format(WcfClientGenerator.UI.Resx.AppResources.requestingGenerationMessage, new Uri(this.config.GeneratorServiceUrl).Host);
@@ -447,7 +448,7 @@ namespace WcfClientGenerator.UI.ViewModel
                 {
                     // Not closed here. The streamed call reads from it after this method returns,
                     // so the continuation closes it once the call has completed.
-                    var packageStream = File.OpenRead(managedContractPath);
+                    packageStream = File.OpenRead(managedContractPath);
                     var client = this.GetServiceClient();
                     var task = this.GenerateProxiesAsync(assemblyName, packageStream, client);
                     // The continuation runs without the UI context, so WriteGeneratedFiles
@@ -464,9 +465,11 @@ namespace WcfClientGenerator.UI.ViewModel
                                     packageStream = null;
                                 }
                                 this.WriteGeneratedFiles(t);
+                                client.Close();
                             }
                             catch (Exception ex)
                             {
+                                client.Abort();
                                 Debug.WriteLine(ex.ToString());
                                 this.Message = ex.ToString();
                                 this.ProcessStatus = UI.ProcessStatus.Finished;
@@ -484,7 +487,10 @@ namespace WcfClientGenerator.UI.ViewModel
             catch (Exception ex)
             {
                 // Catches only failures raised before the call is issued, such as packing or
-                // opening the package. Service errors reach the continuation instead.
+                // opening the package, or a client that can't be built or can't begin the call.
+                // Service errors reach the continuation instead.
+                if (packageStream != null)
+                    packageStream.Close();
                 Debug.WriteLine(ex.Message);
                 this.Message = ex.Message;
                 this.ProcessStatus = UI.ProcessStatus.Finished;
@@ -758,18 +764,18 @@ namespace WcfClientGenerator.UI.ViewModel
 
             try
             {
-                // A one-shot 100 ms timer starts the unload on a pool thread instead of inline.
+                // A one-shot 100 ms delay starts the unload on a pool thread instead of inline.
                 // This lets the finishing callback raised by the inspector return before its
-                // domain is torn down.
+                // domain is torn down. Task.Delay keeps its timer rooted until it fires, also
+                // when no continuation follows.
                 Task task = new Task(this.UnloadInspectorAppDomain);
-                var timer = new Timer(c => task.Start(), null, 100, Timeout.Infinite);
+                Task.Delay(100).ContinueWith(c => task.Start());
 
                 // Proxies are generated only after the domain has been unloaded, and only when
                 // analysis succeeded and returned namespaces.
                 if (exception == null)
                     task.ContinueWith(c =>
                         {
-                            timer.Dispose();
                             if (namespaces != null)
                                 this.CreateProxies(namespaces);
                         });

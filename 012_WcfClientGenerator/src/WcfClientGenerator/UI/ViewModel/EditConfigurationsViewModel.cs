@@ -352,9 +352,9 @@ namespace WcfClientGenerator.UI.ViewModel
                                 conf = conf.Replace('+', ' ');
 
                                 // The recipient is left empty so the mail client asks for it. The
-                                // subject is inserted without encoding, so a name containing '&'
-                                // or '#' cuts the subject short.
-                                string url = string.Format("mailto:{0}?subject={1}&body={2}", "", this.SelectedConfiguration.Name, conf);
+                                // subject is encoded too, so a name containing '&' or '#' stays
+                                // whole.
+                                string url = string.Format("mailto:{0}?subject={1}&body={2}", "", Uri.EscapeDataString(this.SelectedConfiguration.Name), conf);
                                 // Starting a mailto URL hands it to the registered mail handler of
                                 // the shell.
                                 System.Diagnostics.Process.Start(url);
@@ -407,10 +407,12 @@ namespace WcfClientGenerator.UI.ViewModel
                             if (this.SelectedConfiguration != null)
                             {
                                 // After removal the first remaining set is selected; when the list
-                                // becomes empty the removed set stays selected.
+                                // becomes empty nothing is selected.
                                 this.clientConfigurations.Remove(this.SelectedConfiguration);
                                 if(this.clientConfigurations.Count > 0)
                                     this.SelectedConfiguration = this.clientConfigurations[0];
+                                else
+                                    this.SelectedConfiguration = null;
                             }
                             // The message view is closed even when no set was selected.
                             this.MessageBox = null;
@@ -683,8 +685,8 @@ namespace WcfClientGenerator.UI.ViewModel
                                     // name and folder to preselect the current assembly in the
                                     // dialog.
                                     Uri uri = new Uri(this.SelectedConfiguration.TemplatesAssemblyCodeBase);
-                                    dlg.FileName = Path.GetFileName(uri.AbsolutePath);
-                                    dlg.InitialDirectory = Path.GetDirectoryName(uri.AbsolutePath);
+                                    dlg.FileName = Path.GetFileName(uri.LocalPath);
+                                    dlg.InitialDirectory = Path.GetDirectoryName(uri.LocalPath);
                                 }
                                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                                 {
