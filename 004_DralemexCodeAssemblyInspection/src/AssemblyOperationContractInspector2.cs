@@ -64,8 +64,8 @@ namespace Dralemex.Code.AssemblyInspection
         /// <param name="contractsAssemblyPath"></param>
         public AssemblyOperationContractInspector2(string contractsAssemblyPath)
         {
-            // Created once per instance and never cleared, so results from repeated calls build up
-            // here.
+            // Created once per instance and cleared at the start of every run, so a run returns
+            // only its own results.
             namespaces = new ConcurrentDictionary<string, Namespace>();
             this.contractsAssemblyPath = contractsAssemblyPath;
         }
@@ -98,6 +98,7 @@ namespace Dralemex.Code.AssemblyInspection
 
             // Initialize cancellation token.
             this.cancellationTokenSource = new CancellationTokenSource();
+            this.namespaces.Clear();
 
             // Create inspection tasks
             Task<Namespace>[] tasks = CreateInspectionTasks(clientBase, serviceContractsNamespace);
@@ -126,34 +127,45 @@ namespace Dralemex.Code.AssemblyInspection
         {
             // Initialize cancellation token.
             this.cancellationTokenSource = new CancellationTokenSource();
+            this.namespaces.Clear();
+            // The continuation keeps this run's source, even if a later call or Dispose replaces
+            // the field.
+            CancellationTokenSource runCancellationTokenSource = this.cancellationTokenSource;
 
 
             // create inspection tasks.
             Task<Namespace>[] tasks = CreateInspectionTasks(clientBase, serviceContractsNamespace);
             // This is a fresh source, so it is cancelled here only if CancelGetInterfaces ran
             // while the tasks were being created.
-            if (!this.cancellationTokenSource.IsCancellationRequested)
+            if (!runCancellationTokenSource.IsCancellationRequested)
             {
                 // wait for all tasks to finish executing and report results.
                 Task.Factory.ContinueWhenAll(tasks, (t) =>
                 {
                     // Ignore results of all tasks if process is cancelled.
-                    if (!this.cancellationTokenSource.IsCancellationRequested)
+                    if (!runCancellationTokenSource.IsCancellationRequested)
                     {
-                        // aggregate all tasks results into p[ace
-                        GatherInspectionTasksResults(tasks);
+                        try
+                        {
+                            // aggregate all tasks results into p[ace
+                            GatherInspectionTasksResults(tasks);
 
-                        // report results back to the caller
-                        ReportResult();
+                            // report results back to the caller
+                            ReportResult();
+                        }
+                        catch (AggregateException error)
+                        {
+                            // A faulted task is reported as the run's error.
+                            ReportResult(error.GetBaseException());
+                        }
                     }
                     else
                     {
-                        // The continuation takes the same token, so a cancel that comes before all
-                        // tasks finish stops it from running at all. This branch runs only when
-                        // the cancel comes after the continuation has started.
+                        // The continuation takes no token, so it runs once all tasks end and
+                        // reports a cancel that came at any time before this check.
                         ReportResult(new OperationCanceledException("Inspection cancelled"));
                     }
-                }, this.cancellationTokenSource.Token);
+                });
             }
             else
             {
@@ -227,7 +239,9 @@ namespace Dralemex.Code.AssemblyInspection
             for (int i = 0; i < nsCount; i++)
             {
                 // group of interfaces for one namespace.
-                var routingArguments = new Tuple<string, IGrouping<string, Type>, string>(clientBase, groups.ElementAt(i), serviceContractsNamespace);
+                // The run's token travels with the group, so the task keeps it even if the field
+                // is replaced while it runs.
+                var routingArguments = new Tuple<string, IGrouping<string, Type>, string, CancellationToken>(clientBase, groups.ElementAt(i), serviceContractsNamespace, this.cancellationTokenSource.Token);
 
                 // create inspection tasks
                 tasks[i] = Task<Namespace>.Factory.StartNew(CreateNamespace, routingArguments, this.cancellationTokenSource.Token);
@@ -246,10 +260,9 @@ namespace Dralemex.Code.AssemblyInspection
             for (int i = 0; i < tasks.Length; i++)
             {
                 // Namespace names are unique within one run because the tasks come from a GroupBy
-                // on namespace. The dictionary lives as long as the instance, though, so on a
-                // later call TryAdd keeps the earlier entry for a name it already holds. Reading
-                // Result waits for the task, and throws AggregateException if the task faulted or
-                // was cancelled.
+                // on namespace, and each run starts from an empty dictionary. Reading Result waits
+                // for the task, and throws AggregateException if the task faulted or was
+                // cancelled.
                 namespaces.TryAdd(tasks[i].Result.Name, tasks[i].Result);
             }
         }
@@ -260,16 +273,17 @@ namespace Dralemex.Code.AssemblyInspection
         /// <param name="state"></param>
         private Namespace CreateNamespace(object state)
         {
-            // Sharing the instance token lets CancelGetInterfaces stop the per-interface loop as
+            // The tuple holds the client base, the group of interfaces, the service contracts
+            // namespace and the run's cancellation token, in that order.
+            var arguments = (Tuple<string, IGrouping<string, Type>, string, CancellationToken>)state;
+
+            // Sharing the run's token lets CancelGetInterfaces stop the per-interface loop as
             // well as tasks that have not started.
             ParallelOptions options = new ParallelOptions()
             {
-                CancellationToken = this.cancellationTokenSource.Token
+                CancellationToken = arguments.Item4
             };
 
-            // The tuple holds the client base, the group of interfaces and the service contracts
-            // namespace, in that order.
-            var arguments = (Tuple<string, IGrouping<string, Type>, string>)state;
             var group = arguments.Item2;
             var clientBase = arguments.Item1;
             var serviceContractsNamespace = arguments.Item3;
@@ -324,12 +338,11 @@ namespace Dralemex.Code.AssemblyInspection
 
                 });
             }
-            catch (OperationCanceledException error)
+            catch (OperationCanceledException)
             {
-                // A cancel during the loop raises ProcessFinished from this worker thread. The
-                // method still returns a Namespace holding only the interfaces finished before the
-                // cancel.
-                ReportResult(error);
+                // A cancel during the loop cancels this task, so no partial namespace is returned;
+                // the caller reports the cancel once for the whole run.
+                throw;
             }
 
             // append all interfaces to the namespace.
@@ -364,12 +377,11 @@ namespace Dralemex.Code.AssemblyInspection
             string result = null;
             if (type.IsGenericType)
             {
-                int nTypeParams = type.GetGenericArguments().Length;
-                // Example: List<string> prints as
-                // "System.Collections.Generic.List`1[System.String]" and becomes
-                // "System.Collections.Generic.List<System.String>". For Dictionary<string,int> the
-                // marker is "`2[", which gives "Dictionary<System.String,System.Int32>".
-                result = type.ToString().Replace(string.Format("`{0}[", nTypeParams), "<").Replace("]", ">");
+                // Example: List<string> becomes "System.Collections.Generic.List<System.String>".
+                // Each type argument is named the same way, so List<Dictionary<string,int[]>>
+                // gives "List<Dictionary<System.String,System.Int32[]>>".
+                string definitionName = type.GetGenericTypeDefinition().FullName;
+                result = definitionName.Substring(0, definitionName.IndexOf('`')) + "<" + string.Join(",", type.GetGenericArguments().Select(GetTypeName)) + ">";
             }
             else
             {

@@ -64,16 +64,30 @@ namespace Dralemex.Util.Log
 
 		static void WriteMessages()
 		{
-			foreach (string message in logMessageQueue.GetConsumingEnumerable(cancellationToken))
+			string message;
+			// The token is read again after every wait of at most 100 ms, so one assigned after
+			// this task started still stops it.
+			while (!cancellationToken.IsCancellationRequested)
 			{
+				if (!logMessageQueue.TryTake(out message, 100))
+					continue;
 				// The file is reopened for every message, so a change to LogFilePath applies from
 				// the next message written.
-				using (FileStream fs = new FileStream(logFilePath, FileMode.Append, FileAccess.Write))
-				using (StreamWriter sw = new StreamWriter(fs))
+				try
 				{
-					// The timestamp is taken when the background task writes the line, not when
-					// Log was called, so queued messages can carry a later time.
-					sw.WriteLine("[{0}] {1}", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"), message);
+					using (FileStream fs = new FileStream(logFilePath, FileMode.Append, FileAccess.Write))
+					using (StreamWriter sw = new StreamWriter(fs))
+					{
+						// The timestamp is taken when the background task writes the line, not when
+						// Log was called, so queued messages can carry a later time.
+						sw.WriteLine("[{0}] {1}", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"), message);
+					}
+				}
+				catch (Exception ex)
+				{
+					// A message that can't be written, with no path set yet or a failing write, is
+					// dropped, and the writer goes on with the next one.
+					System.Diagnostics.Debug.WriteLine(ex.Message);
 				}
 			}
 		}

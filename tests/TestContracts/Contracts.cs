@@ -43,5 +43,8 @@ namespace TestContracts.Catalog.Contracts
 
         [OperationContract]
         int Count();
+
+        [OperationContract]
+        Dictionary<string, List<int[]>> GetStock(List<int> ids);
     }
 }

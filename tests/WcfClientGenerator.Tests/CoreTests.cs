@@ -10,6 +10,7 @@ using Dralemex.Code.Contracts.EventArguments;
 using Dralemex.Code.Contracts.Generation;
 using Dralemex.Code.Contracts.Inspection;
 using Dralemex.Code.Model;
+using Dralemex.Util.Log;
 using Microsoft.CSharp;
 using WcfClientGenerator.Model.Common;
 using WcfClientGenerator.Model.Config;
@@ -22,13 +23,13 @@ namespace WcfClientGenerator.Tests
         /// <summary>
         /// Creates the inspector in its own AppDomain, as the add-in and the service do.
         /// </summary>
-        internal static IOperationContractInspector CreateInspector()
+        internal static IOperationContractInspector CreateInspector(string contractsAssembly = null)
         {
             AppDomain domain = AppDomain.CreateDomain("InspectorTests", null, new AppDomainSetup { ApplicationBase = TestPaths.BinFolder });
             return (IOperationContractInspector)domain.CreateInstanceFromAndUnwrap(
                 Path.Combine(TestPaths.BinFolder, "Dralemex.Code.AssemblyInspection.dll"),
                 "Dralemex.Code.AssemblyInspection.AssemblyOperationContractInspector2",
-                false, BindingFlags.Default, null, new object[] { TestPaths.ContractsAssembly }, null, null);
+                false, BindingFlags.Default, null, new object[] { contractsAssembly ?? TestPaths.ContractsAssembly }, null, null);
         }
 
         /// <summary>
@@ -38,15 +39,21 @@ namespace WcfClientGenerator.Tests
         {
             public readonly List<string> Messages = new List<string>();
             public readonly ManualResetEvent Finished = new ManualResetEvent(false);
+            public readonly ManualResetEvent Progressed = new ManualResetEvent(false);
+            public readonly ManualResetEvent Released = new ManualResetEvent(true);
             public ProgressResultEventArgs Result;
+            public int FinishedCount;
 
             public void OnProgress(object sender, ProgressEventArgs e)
             {
                 lock (Messages) Messages.Add(e.Message);
+                Progressed.Set();
+                Released.WaitOne();
             }
 
             public void OnFinished(object sender, ProgressResultEventArgs e)
             {
+                Interlocked.Increment(ref FinishedCount);
                 Result = e;
                 Finished.Set();
             }
@@ -55,7 +62,8 @@ namespace WcfClientGenerator.Tests
         [Fact]
         public void GetInterfaces_ReadsServiceContractsOfEachNamespace()
         {
-            Dictionary<string, Namespace> namespaces = CreateInspector().GetInterfaces("System.ServiceModel.ClientBase", "http://test/contracts");
+            IOperationContractInspector inspector = CreateInspector();
+            Dictionary<string, Namespace> namespaces = inspector.GetInterfaces("System.ServiceModel.ClientBase", "http://test/contracts");
 
             Assert.Equal(new[] { "TestContracts.Catalog.Contracts", "TestContracts.Orders" }, namespaces.Keys.OrderBy(k => k));
             Interface orders = Assert.Single(namespaces["TestContracts.Orders"].Interfaces);
@@ -67,6 +75,9 @@ namespace WcfClientGenerator.Tests
             Assert.Equal("System.Collections.Generic.List<TestContracts.Orders.Order>", find.ReturnType);
             Assert.Equal("TestContracts.Orders.Order.Status status", find.ParametersAsString);
             Assert.Equal("void", orders.Methods.Single(m => m.Name == "CancelOrder").ReturnType);
+
+            Interface again = Assert.Single(inspector.GetInterfaces("OtherClientBase", "http://test/contracts")["TestContracts.Orders"].Interfaces);
+            Assert.Equal("OtherClientBase", again.ClientBaseName);
         }
 
         [Fact]
@@ -83,6 +94,50 @@ namespace WcfClientGenerator.Tests
             Assert.Null(listener.Result.Error);
             Assert.Equal(2, listener.Result.Namespaces.Count);
             Assert.Contains("Processing interface: IProductService", listener.Messages);
+        }
+
+        [Fact]
+        public void GetInterfacesAsync_ReportsACancelOnce()
+        {
+            IOperationContractInspector inspector = CreateInspector();
+            InspectionListener listener = new InspectionListener();
+            listener.Released.Reset();
+            inspector.ProgressChanged += listener.OnProgress;
+            inspector.ProcessFinished += listener.OnFinished;
+
+            inspector.GetInterfacesAsync("System.ServiceModel.ClientBase", "http://test/contracts");
+            Assert.True(listener.Progressed.WaitOne(TimeSpan.FromSeconds(30)));
+            inspector.CancelGetInterfaces();
+            listener.Released.Set();
+
+            Assert.True(listener.Finished.WaitOne(TimeSpan.FromSeconds(30)));
+            Thread.Sleep(500);
+            Assert.Equal(1, listener.FinishedCount);
+            Assert.IsType<OperationCanceledException>(listener.Result.Error);
+        }
+
+        [Fact]
+        public void GetInterfacesAsync_ReportsAContractThatCantBeRead()
+        {
+            string missing = Path.Combine(TestPaths.NewFolder(), "Missing.dll");
+            CompileSource(missing, "namespace Missing { public class Item { } }");
+            string broken = Path.Combine(TestPaths.NewFolder(), "Broken.dll");
+            CompileSource(broken, "namespace Broken { [System.ServiceModel.ServiceContract] public interface IBroken { [System.ServiceModel.OperationContract] Missing.Item Get(); } }", missing);
+            IOperationContractInspector inspector = CreateInspector(broken);
+            InspectionListener listener = new InspectionListener();
+            inspector.ProcessFinished += listener.OnFinished;
+
+            inspector.GetInterfacesAsync("System.ServiceModel.ClientBase", "http://test/contracts");
+
+            Assert.True(listener.Finished.WaitOne(TimeSpan.FromSeconds(30)));
+            Assert.NotNull(listener.Result.Error);
+        }
+
+        private static void CompileSource(string outputAssembly, string source, params string[] references)
+        {
+            var parameters = new CompilerParameters(references.Concat(new[] { "System.dll", "System.ServiceModel.dll" }).ToArray()) { OutputAssembly = outputAssembly };
+            CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, source);
+            Assert.False(results.Errors.HasErrors, string.Join(Environment.NewLine, results.Errors.Cast<CompilerError>()));
         }
 
         internal static WcfClientConfiguration NewConfiguration(string generationFolder)
@@ -130,6 +185,7 @@ namespace WcfClientGenerator.Tests
             Assert.All(files.Values.SelectMany(f => f), f => Assert.True(File.Exists(f.FullPath)));
             AssertCompiles(folder, "ServiceReferenceContracts.cs", "ServiceReferenceProxies.cs");
             AssertCompiles(folder, "SyncServiceReferenceContracts.cs", "SyncServiceReferenceProxies.cs");
+            Assert.Contains("Client(string endpointConfigurationName) : base(endpointConfigurationName)", File.ReadAllText(Path.Combine(folder, "ServiceReferenceProxies.cs")));
 
             string log = Path.Combine(folder, "WcfClientTemplateGenerator-log.txt");
             for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllText(log).Contains("Generated Sync Proxies.")); i++)
@@ -149,6 +205,38 @@ namespace WcfClientGenerator.Tests
             Assert.Equal(new[] { "AsyncProject" }, files.Keys);
             Assert.False(File.Exists(Path.Combine(folder, "SyncServiceReferenceProxies.cs")));
             Assert.True(File.Exists(Path.Combine(folder, "ServiceReferenceProxies.cs")));
+        }
+
+        [Fact]
+        public void Generate_RunsAfterACancelledAsyncRun()
+        {
+            string folder = TestPaths.NewFolder();
+            ITemplateGenerator generator = FindGenerator(NewConfiguration(folder));
+            ManualResetEvent finished = new ManualResetEvent(false);
+            generator.ProcessFinished += (sender, e) => finished.Set();
+            generator.GenerateAsync();
+            generator.Cancel();
+            Assert.True(finished.WaitOne(TimeSpan.FromSeconds(30)));
+
+            Dictionary<string, List<GeneratedFile>> files = generator.Generate();
+
+            Assert.Equal(2, files["SyncProject"].Count);
+        }
+
+        [Fact]
+        public void Log_GoesOnAfterAMessageThatCantBeWritten()
+        {
+            string log = Path.Combine(TestPaths.NewFolder(), "log.txt");
+            FileLogger.LogFilePath = null;
+            FileLogger.Log("Lost");
+            Thread.Sleep(500);
+
+            FileLogger.LogFilePath = log;
+            FileLogger.Log("Kept");
+
+            for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllText(log).Contains("Kept")); i++)
+                Thread.Sleep(100);
+            Assert.Contains("Kept", File.ReadAllText(log));
         }
 
         [Fact]

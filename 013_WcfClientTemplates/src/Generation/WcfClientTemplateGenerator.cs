@@ -141,6 +141,11 @@ namespace WcfClientTemplates.Generation
             {
                 if (!Directory.Exists(configuration.GenerationFolder)) Directory.CreateDirectory(configuration.GenerationFolder);
 
+                // A fresh token source is made per run here too, so a Cancel from an earlier
+                // asynchronous run does not cancel this one.
+                if (cancellationTokenSource != null) cancellationTokenSource.Dispose();
+                cancellationTokenSource = new CancellationTokenSource();
+
                 Task[] generationTasks = CreateGenerationTasks();
 
                 // In the blocking path no token is passed, so this waits for all four tasks; a
@@ -247,8 +252,8 @@ namespace WcfClientTemplates.Generation
 
             for (int i = 0; i < generationTasks.Length; i++)
             {
-                // In the blocking Generate path the token source may still be one from an earlier
-                // async run, so a cancelled earlier source would also cancel these tasks.
+                // Both Generate and StartGenerationTasks make a fresh source before this, so only a
+                // Cancel of the current run cancels these tasks.
                 generationTasks[i] = Task.Factory.StartNew(generacionActions[i], cancellationTokenSource != null ? cancellationTokenSource.Token : CancellationToken.None);
             }
 

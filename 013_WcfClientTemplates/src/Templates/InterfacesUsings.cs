@@ -3,7 +3,7 @@ namespace WcfClientTemplates.Templates
     [System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.TextTemplating", "10.0.0.0")]
     public class InterfacesUsings : InterfacesUsingsBase
     {
-        private string specificUsings = null;
+        private string specificUsings = string.Empty;
 
         public InterfacesUsings()
         {

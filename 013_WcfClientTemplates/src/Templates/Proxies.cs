@@ -77,7 +77,7 @@ namespace WcfClientTemplates.Templates
                 WriteValue(y.ClassName);
                 Write("Client()\r\n\t\t{\r\n\t\t}\r\n\t\tpublic ");
                 WriteValue(y.ClassName);
-                Write("Client(string endpointConfigurationName)\r\n\t\t{\r\n\t\t}\r\n\t\t");
+                Write("Client(string endpointConfigurationName) : base(endpointConfigurationName)\r\n\t\t{\r\n\t\t}\r\n\t\t");
             }
             Write("    \t\t\t\r\n\t\tpublic ");
             WriteValue(y.ClassName);

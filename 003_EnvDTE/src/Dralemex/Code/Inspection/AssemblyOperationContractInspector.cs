@@ -7,8 +7,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Dralemex.Code.Contracts.Inspection;
-using Dralemex.Code.Contracts.EventArguments;
+using Dralemex.Code.EventArguments;
 
 using Model = Dralemex.Code.Model;
 
@@ -37,8 +36,11 @@ namespace Dralemex.Code.Inspection
         public void GetInterfacesAsync(string clientBase, string serviceContractsNamespace)
         {
             // A new source is created on every call, so CancelGetInterfaces only reaches the
-            // latest run.
+            // latest run. The run's tasks keep its token, even if a later call or Dispose replaces
+            // the field.
             cancellationTokenSource = new CancellationTokenSource();
+            CancellationToken cancellationToken = cancellationTokenSource.Token;
+            namespaces.Clear();
 
             Assembly assembly = Assembly.LoadFrom(this.contractsAssemblyPath);
             Type[] types = assembly.GetExportedTypes();
@@ -57,28 +59,35 @@ namespace Dralemex.Code.Inspection
             var tasks = new Task<Model.Namespace>[serviceNamespacesCount];
             for (int i = 0; i < serviceNamespacesCount; i++)
             {
-                // The client base, the namespace group and the contract namespace travel as one
-                // state object because StartNew passes a single argument.
-                Tuple<string,IGrouping<string, Type>, string> taskArguments = new Tuple<string ,IGrouping<string, Type>, string>(
-                    clientBase, serviceNamespaces.ElementAt(i), serviceContractsNamespace);
+                // The client base, the namespace group, the contract namespace and the run's token
+                // travel as one state object because StartNew passes a single argument.
+                Tuple<string,IGrouping<string, Type>, string, CancellationToken> taskArguments = new Tuple<string ,IGrouping<string, Type>, string, CancellationToken>(
+                    clientBase, serviceNamespaces.ElementAt(i), serviceContractsNamespace, cancellationToken);
                 tasks[i] = Task<Model.Namespace>.Factory.StartNew(CreateNamespace, taskArguments, 
-                    cancellationTokenSource.Token);
+                    cancellationToken);
             }
 
-            // The continuation shares the cancellation token, so after Cancel it may never run and
-            // ProcessFinished is then not raised.
+            // The continuation takes no token, so it runs after a Cancel too and ProcessFinished is
+            // always raised.
             Task.Factory.ContinueWhenAll<Model.Namespace>(tasks, e =>
                 {
                     List<Model.Namespace> namespaces = new List<Model.Namespace>(tasks.Length);
-                    for (int i = 0; i < tasks.Length; i++)
+                    try
                     {
-                        // Each Result is read only after every task has finished. TryAdd keeps the
-                        // first entry for a name, so a repeated namespace key is dropped rather
-                        // than thrown.
-                        this.namespaces.TryAdd(tasks[i].Result.Name, tasks[i].Result);
+                        for (int i = 0; i < tasks.Length; i++)
+                        {
+                            // Each Result is read only after every task has finished, and throws
+                            // if the task failed or was cancelled. The map is emptied at the start
+                            // of each run, so TryAdd only meets names of this run.
+                            this.namespaces.TryAdd(tasks[i].Result.Name, tasks[i].Result);
+                        }
+                        ReportResult();
                     }
-                    ReportResult();
-                }, cancellationTokenSource.Token);
+                    catch (AggregateException error)
+                    {
+                        ReportResult(error.GetBaseException());
+                    }
+                });
         }
 
         public void CancelGetInterfaces()
@@ -102,8 +111,8 @@ namespace Dralemex.Code.Inspection
         /// </summary>
         private Model.Namespace CreateNamespace(object state)
         {
-            var parallelOption = new ParallelOptions { CancellationToken = cancellationTokenSource.Token };
-            Tuple<string, IGrouping<string, Type>, string> arguments = (Tuple<string, IGrouping<string, Type>, string>)state;
+            Tuple<string, IGrouping<string, Type>, string, CancellationToken> arguments = (Tuple<string, IGrouping<string, Type>, string, CancellationToken>)state;
+            var parallelOption = new ParallelOptions { CancellationToken = arguments.Item4 };
             IGrouping<string, Type> group = arguments.Item2;
             string serviceContractsNamespace = arguments.Item3;
 
@@ -156,13 +165,12 @@ namespace Dralemex.Code.Inspection
         private string GetTypeName(Type type)
         {
             string typeName = null;
-            if (type.IsGenericTypeDefinition)
+            if (type.IsGenericType)
             {
-                int argumentsCount = type.GetGenericArguments().Length;
-                // Generic type definitions print as "Name`2[T1,T2]"; with two arguments "`2["
-                // becomes "<" and every "]" becomes ">", giving "Name<T1,T2>". Every "]" is
-                // replaced, so any other bracket in the name text also becomes ">".
-                typeName = type.ToString().Replace(string.Format("`{0}[", argumentsCount), "<").Replace("]", ">");
+                // Generic types are written as "Name<T1,T2>", each argument named the same way,
+                // so List<Dictionary<string,int[]>> gives "List<Dictionary<System.String,System.Int32[]>>".
+                string definitionName = type.GetGenericTypeDefinition().FullName;
+                typeName = definitionName.Substring(0, definitionName.IndexOf('`')) + "<" + string.Join(",", type.GetGenericArguments().Select(GetTypeName)) + ">";
             }
             else
             {

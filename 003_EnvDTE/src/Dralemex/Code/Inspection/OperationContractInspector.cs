@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using EnvDTE;
-using Dralemex.Code.Contracts.EventArguments;
-using Dralemex.Code.Contracts.Inspection;
+using Dralemex.Code.EventArguments;
 using Dralemex.Code.Model;
 using System.Threading;
 
@@ -33,7 +32,8 @@ namespace Dralemex.Code.Inspection
         private string serviceContractsNamespace = null;
         private BackgroundWorker projectInterfacesWorker = null;
         /// <summary>
-        /// Captured from the constructing thread; nothing here reads it afterwards.
+        /// Captured from the constructing thread; a scan run on the worker raises ProcessFinished
+        /// through it.
         /// </summary>
         private SynchronizationContext synchronizationContext = null;
         #endregion
@@ -102,12 +102,15 @@ namespace Dralemex.Code.Inspection
         }
         public void CancelGetInterfaces()
         {
-            // IsBusy guard makes cancelling with no running scan harmless.
-            if (projectInterfacesWorker != null && projectInterfacesWorker.IsBusy) projectInterfacesWorker.CancelAsync();
+            // IsBusy guard makes cancelling with no running scan harmless. The field is read once,
+            // since the finishing worker nulls it on its own thread.
+            BackgroundWorker worker = projectInterfacesWorker;
+            if (worker != null && worker.IsBusy) worker.CancelAsync();
         }
         public void Dispose()
         {
-            if (projectInterfacesWorker != null) projectInterfacesWorker.Dispose();
+            BackgroundWorker worker = projectInterfacesWorker;
+            if (worker != null) worker.Dispose();
         }
         #endregion
         #region Private Properties
@@ -185,9 +188,6 @@ namespace Dralemex.Code.Inspection
                                         }
                                     }
                                 }
-                                // Stops after the first interface in each namespace block; later
-                                // interfaces in the same block are ignored.
-                                break;
                             }
                         }
                     }
@@ -227,9 +227,15 @@ namespace Dralemex.Code.Inspection
         }
         private void ReportResult(ProgressResultEventArgs resultEventArgs)
         {
-            // When run async this fires on the worker thread, not the thread that started the
-            // scan.
-            if (ProcessFinished != null) ProcessFinished(this, resultEventArgs);
+            // When run async this is posted to the constructing thread's context, as the worker's
+            // progress is, so UI handlers run on their own thread.
+            if (ProcessFinished != null)
+            {
+                if (projectInterfacesWorker != null && synchronizationContext != null)
+                    synchronizationContext.Post(state => ProcessFinished(this, resultEventArgs), null);
+                else
+                    ProcessFinished(this, resultEventArgs);
+            }
         }
         #endregion
         #region Worker Events Handlers

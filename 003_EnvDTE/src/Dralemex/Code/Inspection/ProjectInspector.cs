@@ -186,8 +186,10 @@ namespace Dralemex.Code.Inspection
                 ProjectItem item = projectItems.Item(i);
                 if (item.Kind == EnvDTEConstants.vsProjectKindSolutionItems)
                 {
-                    // go with the subfolder
+                    // go with the subfolder; a project found there ends the search, so a later
+                    // sibling folder can't replace it with null.
                     project = FindProject(projectName, item.ProjectItems);
+                    foundIt = project != null;
                 }
                 else if (item.Kind == EnvDTEConstants.vsProjectItemKindSolutionItems )
                 {
