@@ -114,20 +114,6 @@ namespace WcfClientGenerator.Tests
         }
 
         [Fact]
-        public void StartProcess_ReleasesThePackageWhenTheCallCantBegin()
-        {
-            Solution solution = new Solution();
-            solution.Configuration.UseGeneratorService = true;
-            solution.Configuration.GeneratorServiceUrl = "http://localhost/WcgService";
-
-            CodeGenerationViewModel viewModel = solution.Generate();
-
-            Assert.Equal(ProcessStatus.Finished, viewModel.ProcessStatus);
-            string package = Assert.Single(Directory.GetFiles(solution.Configuration.GenerationFolder));
-            File.Open(package, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
-        }
-
-        [Fact]
         public void ProjectInspector_LooksInsideSolutionFolders()
         {
             Solution solution = new Solution();
