@@ -202,6 +202,19 @@ namespace WcfCGServicesHost {
         }
 
         /// <summary>
+        /// Shows the embedded icon in the tray, disposing the icon it replaces and the resource
+        /// stream.
+        /// </summary>
+        /// <param name="resourceName">The manifest resource name of the icon.</param>
+        private void ShowTrayIconImage(string resourceName) {
+            using(var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName)) {
+                Icon previousIcon = this.notifyIcon.Icon;
+                this.notifyIcon.Icon = new Icon(iconStream);
+                previousIcon.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Handles the Click event of the btnExit control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
@@ -257,11 +270,7 @@ namespace WcfCGServicesHost {
                 if(this.notifyIcon == null)
                     return;
                 this.txtMessage.Text = "Idle";
-                using(var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconIdle.ico")) {
-                    Icon previousIcon = this.notifyIcon.Icon;
-                    this.notifyIcon.Icon = new Icon(iconStream);
-                    previousIcon.Dispose();
-                }
+                this.ShowTrayIconImage("WcfCGServicesHost.appIconIdle.ico");
                 this.ShowStatusImage(MainWindow.IdleImageUri);
 
                 Storyboard storyboard = (Storyboard)this.Resources["progressStoryboard"];
@@ -279,11 +288,7 @@ namespace WcfCGServicesHost {
                 if(this.notifyIcon == null)
                     return;
                 this.txtMessage.Text = "Busy";
-                using(var iconStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("WcfCGServicesHost.appIconBusy.ico")) {
-                    Icon previousIcon = this.notifyIcon.Icon;
-                    this.notifyIcon.Icon = new Icon(iconStream);
-                    previousIcon.Dispose();
-                }
+                this.ShowTrayIconImage("WcfCGServicesHost.appIconBusy.ico");
                 this.ShowStatusImage(MainWindow.ProgressImageUri);
 
                 Storyboard storyboard = (Storyboard)this.Resources["progressStoryboard"];
