@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Dralemex.Code.Contracts.EventArguments;
 using Dralemex.Code.Contracts.Generation;
 using Dralemex.Code.Contracts.Inspection;
@@ -214,8 +215,10 @@ namespace WcfClientGenerator.Tests
             ITemplateGenerator generator = FindGenerator(NewConfiguration(folder));
             ManualResetEvent finished = new ManualResetEvent(false);
             generator.ProcessFinished += (sender, e) => finished.Set();
-            generator.GenerateAsync();
-            generator.Cancel();
+            // The run's tasks queue behind this one on the exclusive scheduler, so Cancel comes
+            // before any of them starts and none of them writes a file.
+            TaskScheduler exclusive = new ConcurrentExclusiveSchedulerPair().ExclusiveScheduler;
+            Task.Factory.StartNew(() => { generator.GenerateAsync(); generator.Cancel(); }, CancellationToken.None, TaskCreationOptions.None, exclusive).Wait();
             Assert.True(finished.WaitOne(TimeSpan.FromSeconds(30)));
 
             Dictionary<string, List<GeneratedFile>> files = generator.Generate();
