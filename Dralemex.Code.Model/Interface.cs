@@ -84,7 +84,7 @@ namespace Dralemex.Code.Model
             {
                 // Removes every "Service" occurrence, not just a suffix, e.g. "OrderService" gives
                 // "Order"; passing null to Replace deletes the matches.
-                return ClassName.Replace("Service", null).ToString();
+                return ClassName.Replace("Service", null);
             }
         }
 
