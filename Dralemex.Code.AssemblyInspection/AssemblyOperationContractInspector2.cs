@@ -147,7 +147,7 @@ namespace Dralemex.Code.AssemblyInspection
                     {
                         try
                         {
-                            // aggregate all tasks results into p[ace
+                            // aggregate all tasks results into place
                             GatherInspectionTasksResults(tasks);
 
                             // report results back to the caller
@@ -241,10 +241,10 @@ namespace Dralemex.Code.AssemblyInspection
                 // group of interfaces for one namespace.
                 // The run's token travels with the group, so the task keeps it even if the field
                 // is replaced while it runs.
-                var routingArguments = new Tuple<string, IGrouping<string, Type>, string, CancellationToken>(clientBase, groups.ElementAt(i), serviceContractsNamespace, this.cancellationTokenSource.Token);
+                var inspectionArguments = new Tuple<string, IGrouping<string, Type>, string, CancellationToken>(clientBase, groups.ElementAt(i), serviceContractsNamespace, this.cancellationTokenSource.Token);
 
                 // create inspection tasks
-                tasks[i] = Task<Namespace>.Factory.StartNew(CreateNamespace, routingArguments, this.cancellationTokenSource.Token);
+                tasks[i] = Task<Namespace>.Factory.StartNew(CreateNamespace, inspectionArguments, this.cancellationTokenSource.Token);
             }
 
             // Every task has already been started.
