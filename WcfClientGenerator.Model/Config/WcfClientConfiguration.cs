@@ -66,7 +66,7 @@ namespace WcfClientGenerator.Model.Config
                 // Strings compare by value with !=, so assigning an equal string held in a
                 // different instance raises no event.
                 if (name != oldValue)
-                    NofifyPropertyChanged ("Name");
+                    NotifyPropertyChanged ("Name");
             }
         }
 
@@ -83,7 +83,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = contractsProjectName;
                 contractsProjectName = value;
                 if (contractsProjectName != oldValue)
-                    NofifyPropertyChanged ("ContractsProjectName");
+                    NotifyPropertyChanged ("ContractsProjectName");
             }
         }
 
@@ -99,7 +99,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = clientBaseName;
                 clientBaseName = value;
                 if (clientBaseName != oldValue)
-                    NofifyPropertyChanged ("ClientBaseName");
+                    NotifyPropertyChanged ("ClientBaseName");
             }
         }
 
@@ -118,7 +118,7 @@ namespace WcfClientGenerator.Model.Config
                 // A new list instance with the same items raises nothing; changing items inside
                 // the current list is never reported, since only the setter checks.
                 if (ListsDiffer (oldList, asyncProxiesDestinationProjects))
-                    NofifyPropertyChanged ("AsyncDestinationProjects");
+                    NotifyPropertyChanged ("AsyncDestinationProjects");
             }
         }
 
@@ -135,7 +135,7 @@ namespace WcfClientGenerator.Model.Config
                 List<string> oldList = syncProxiesDestinationProjects;
                 syncProxiesDestinationProjects = value;
                 if (ListsDiffer (oldList, syncProxiesDestinationProjects))
-                    NofifyPropertyChanged ("SyncDestinationProjects");
+                    NotifyPropertyChanged ("SyncDestinationProjects");
             }
         }
 
@@ -151,7 +151,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = syncContractsFileName;
                 syncContractsFileName = value;
                 if (oldValue != syncContractsFileName)
-                    NofifyPropertyChanged ("SyncContractsFileName");
+                    NotifyPropertyChanged ("SyncContractsFileName");
             }
         }
 
@@ -165,7 +165,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = syncProxiesFileName;
                 syncProxiesFileName = value;
                 if (oldValue != syncProxiesFileName)
-                    NofifyPropertyChanged ("SyncProxiesFileName");
+                    NotifyPropertyChanged ("SyncProxiesFileName");
             }
         }
 
@@ -178,7 +178,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = asyncContractsFileName;
                 asyncContractsFileName = value;
                 if (oldValue != asyncContractsFileName)
-                    NofifyPropertyChanged ("AsyncContractsFileName");
+                    NotifyPropertyChanged ("AsyncContractsFileName");
             }
         }
 
@@ -194,7 +194,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = asyncProxiesFileName;
                 asyncProxiesFileName = value;
                 if (oldValue != asyncProxiesFileName)
-                    NofifyPropertyChanged ("AsyncProxiesFileName");
+                    NotifyPropertyChanged ("AsyncProxiesFileName");
             }
         }
 
@@ -210,7 +210,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = asyncTaskProxiesFileName;
                 asyncTaskProxiesFileName = value;
                 if (oldValue != asyncTaskProxiesFileName)
-                    NofifyPropertyChanged ("AsyncTaskProxiesFileName");
+                    NotifyPropertyChanged ("AsyncTaskProxiesFileName");
             }
         }
 
@@ -229,7 +229,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = serviceContractsNamespace;
                 serviceContractsNamespace = value;
                 if (serviceContractsNamespace != oldValue)
-                    NofifyPropertyChanged ("ServiceContractsNamespace");
+                    NotifyPropertyChanged ("ServiceContractsNamespace");
             }
         }
 
@@ -245,7 +245,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = templatesAssemblyCodeBase;
                 templatesAssemblyCodeBase = value;
                 if (templatesAssemblyCodeBase != oldValue)
-                    NofifyPropertyChanged ("TemplatesAssemblyCodeBase");
+                    NotifyPropertyChanged ("TemplatesAssemblyCodeBase");
             }
         }
 
@@ -263,7 +263,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = generationFolder;
                 generationFolder = value;
                 if (generationFolder != oldValue)
-                    NofifyPropertyChanged ("GenerationFolder");
+                    NotifyPropertyChanged ("GenerationFolder");
             }
         }
 
@@ -281,7 +281,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = specificUsings;
                 specificUsings = value;
                 if (specificUsings != oldValue)
-                    NofifyPropertyChanged ("SpecificUsings");
+                    NotifyPropertyChanged ("SpecificUsings");
             }
         }
 
@@ -301,7 +301,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = tileImage;
                 tileImage = value;
                 if (tileImage != oldValue)
-                    this.NofifyPropertyChanged ("TileImage");
+                    this.NotifyPropertyChanged ("TileImage");
             }
         } // End of property TileImage
 
@@ -317,7 +317,7 @@ namespace WcfClientGenerator.Model.Config
                 int oldValue = tileBackgroundIndex;
                 tileBackgroundIndex = value;
                 if (tileBackgroundIndex != oldValue)
-                    this.NofifyPropertyChanged ("TileBackgroundIndex");
+                    this.NotifyPropertyChanged ("TileBackgroundIndex");
             }
         } // End of property TileBackgroundIndex
 
@@ -341,7 +341,7 @@ namespace WcfClientGenerator.Model.Config
                 bool oldValue = useGeneratorService;
                 useGeneratorService = value;
                 if (useGeneratorService != oldValue)
-                    this.NofifyPropertyChanged ("UseGeneratorService");
+                    this.NotifyPropertyChanged ("UseGeneratorService");
             }
         }
 
@@ -362,7 +362,7 @@ namespace WcfClientGenerator.Model.Config
                 string oldValue = generatorServiceUrl;
                 generatorServiceUrl = value;
                 if (generatorServiceUrl != oldValue)
-                    this.NofifyPropertyChanged ("GeneratorServiceUrl");
+                    this.NotifyPropertyChanged ("GeneratorServiceUrl");
             }
         }
 
@@ -392,23 +392,23 @@ namespace WcfClientGenerator.Model.Config
         {
             // Returns null both for null or empty input and for XML that fails to deserialize,
             // because every exception is swallowed.
-            WcfClientConfiguration tmp = null;
+            WcfClientConfiguration configuration = null;
             if (!string.IsNullOrEmpty (xml))
             {
                 try
                 {
-                    tmp = SerializationManager.XmlDeserializeString (xml, typeof (WcfClientConfiguration)) as WcfClientConfiguration;
+                    configuration = SerializationManager.XmlDeserializeString (xml, typeof (WcfClientConfiguration)) as WcfClientConfiguration;
                 }
                 catch { }
             }
-            return tmp;
+            return configuration;
         }
 
         /// <summary>
         /// PropertyChanged is read twice, so a handler removed between the check and the call can
         /// leave it null.
         /// </summary>
-        private void NofifyPropertyChanged (string propertyName)
+        private void NotifyPropertyChanged (string propertyName)
         {
             if (null != PropertyChanged)
                 PropertyChanged (this, new PropertyChangedEventArgs (propertyName));

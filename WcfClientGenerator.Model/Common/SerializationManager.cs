@@ -30,8 +30,7 @@ namespace WcfClientGenerator.Model.Common
                     if (fileStream.Length > 0)
                     {
                         XmlSerializer serializer = new XmlSerializer (type);
-                        object obj = serializer.Deserialize (fileStream);
-                        return obj;
+                        return serializer.Deserialize (fileStream);
                     }
                     return null;
                 }
