@@ -26,18 +26,18 @@ namespace WcfClientTemplates.Templates
 
         public virtual string TransformText()
         {
-            foreach (Namespace i in Namespaces)
+            foreach (Namespace n in Namespaces)
             {
                 Write(" \r\n\r\nnamespace ");
-                WriteValue(i.ClientProxyName);
+                WriteValue(n.ClientProxyName);
                 Write("\r\n{\r\n    ");
-                foreach (Interface y in i.Interfaces)
+                foreach (Interface i in n.Interfaces)
                 {
                     Write("    \r\n\r\n    public partial class ");
-                    WriteClassDeclaration(y);
+                    WriteClassDeclaration(i);
                     Write("\r\n    {\r\n\t\t");
-                    WriteConstructors(y);
-                    WriteOperations(y);
+                    WriteConstructors(i);
+                    WriteOperations(i);
                     Write("\t");
                 }
                 Write("\t\r\n}\r\n");
@@ -50,66 +50,66 @@ namespace WcfClientTemplates.Templates
             Write(ToStringHelper.ToStringWithCulture(value));
         }
 
-        protected void WriteClassDeclaration(Interface y)
+        protected void WriteClassDeclaration(Interface i)
         {
-            WriteValue(y.ClassName);
+            WriteValue(i.ClassName);
             Write("Client: ");
-            WriteValue(y.ClientBaseName);
+            WriteValue(i.ClientBaseName);
             Write("<");
-            WriteValue(y.Name);
+            WriteValue(i.Name);
             Write(">, ");
-            WriteValue(y.Name);
+            WriteValue(i.Name);
         }
 
-        private void WriteConstructors(Interface y)
+        private void WriteConstructors(Interface i)
         {
-            if (y.ClientBaseName != "System.ServiceModel.ClientBase")
+            if (i.ClientBaseName != "System.ServiceModel.ClientBase")
             {
                 Write("\t\tpublic ");
-                WriteValue(y.ClassName);
+                WriteValue(i.ClassName);
                 Write("Client() : base(\"");
-                WriteValue(y.EntityName);
+                WriteValue(i.EntityName);
                 Write("\")\r\n\t\t{\r\n\t\t}\r\n\t\t");
             }
             else
             {
                 Write("\t\tpublic ");
-                WriteValue(y.ClassName);
+                WriteValue(i.ClassName);
                 Write("Client()\r\n\t\t{\r\n\t\t}\r\n\t\tpublic ");
-                WriteValue(y.ClassName);
+                WriteValue(i.ClassName);
                 Write("Client(string endpointConfigurationName) : base(endpointConfigurationName)\r\n\t\t{\r\n\t\t}\r\n\t\t");
             }
             Write("    \t\t\t\r\n\t\tpublic ");
-            WriteValue(y.ClassName);
+            WriteValue(i.ClassName);
             Write("Client(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : \r\n\t\t\tbase(binding, remoteAddress) {\r\n\t\t}\r\n\t}\r\n\r\n        ");
         }
 
         /// <summary>
         /// Writes the client members of each operation after the constructors.
         /// </summary>
-        protected virtual void WriteOperations(Interface y)
+        protected virtual void WriteOperations(Interface i)
         {
-            foreach (Method z in y.Methods)
+            foreach (Method m in i.Methods)
             {
-                WriteOperation(y, z);
+                WriteOperation(i, m);
             }
         }
 
-        private void WriteOperation(Interface y, Method z)
+        private void WriteOperation(Interface i, Method m)
         {
             Write("\r\n    public partial class ");
-            WriteClassDeclaration(y);
+            WriteClassDeclaration(i);
             Write("\r\n    {\r\n        ");
-            WriteAsyncMembers(z);
-            WriteChannelMembers(y, z);
-            WriteOnBeginEnd(y, z);
-            WriteOnCompleted(z);
-            WriteEventArgs(z);
+            WriteAsyncMembers(m);
+            WriteChannelMembers(i, m);
+            WriteOnBeginEnd(i, m);
+            WriteOnCompleted(m);
+            WriteEventArgs(m);
         }
 
-        private void WriteAsyncMembers(Method z)
+        private void WriteAsyncMembers(Method m)
         {
-            var name = z.OverloadedName;
+            var name = m.OverloadedName;
 
             Write("\r\n        private BeginOperationDelegate onBegin");
             WriteValue(name);
@@ -124,16 +124,16 @@ namespace WcfClientTemplates.Templates
             Write("Completed;\r\n            \r\n        public void ");
             WriteValue(name);
             Write("Async(");
-            WriteValue(z.ParametersAsString);
+            WriteValue(m.ParametersAsString);
             Write(")\r\n        {\r\n            this.");
             WriteValue(name);
             Write("Async(");
-            WriteValue(z.Arguments);
-            Write((z.Parameters.Count > 0 ? ", " : "") + "null);\r\n        }\r\n\r\n        public void ");
+            WriteValue(m.Arguments);
+            Write((m.Parameters.Count > 0 ? ", " : "") + "null);\r\n        }\r\n\r\n        public void ");
             WriteValue(name);
             Write("Async(");
-            WriteValue(z.ParametersAsString);
-            Write((z.Parameters.Count > 0 ? ", " : "") + "object userState)\r\n        {\r\n            if ((this.onBegin");
+            WriteValue(m.ParametersAsString);
+            Write((m.Parameters.Count > 0 ? ", " : "") + "object userState)\r\n        {\r\n            if ((this.onBegin");
             WriteValue(name);
             Write("Delegate == null))\r\n            {\r\n                this.onBegin");
             WriteValue(name);
@@ -154,7 +154,7 @@ namespace WcfClientTemplates.Templates
             Write("Completed);\r\n            }\r\n            base.InvokeAsync(this.onBegin");
             WriteValue(name);
             Write("Delegate, new object[] {\r\n                        ");
-            WriteValue(z.Arguments);
+            WriteValue(m.Arguments);
             Write("}, this.onEnd");
             WriteValue(name);
             Write("Delegate, this.on");
@@ -162,29 +162,29 @@ namespace WcfClientTemplates.Templates
             Write("CompletedDelegate, userState);\r\n        }\r\n\r\n");
         }
 
-        private void WriteChannelMembers(Interface y, Method z)
+        private void WriteChannelMembers(Interface i, Method m)
         {
-            var name = z.OverloadedName;
+            var name = m.OverloadedName;
 
             Write("        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]\r\n        System.IAsyncResult ");
-            WriteValue(y.Name);
+            WriteValue(i.Name);
             Write(".Begin");
             WriteValue(name);
             Write("(");
-            WriteValue(z.ParametersAsString);
-            Write((z.Parameters.Count > 0 ? ", " : "") + "System.AsyncCallback callback, object asyncState)\r\n        {\r\n            return base.Channel.Begin");
+            WriteValue(m.ParametersAsString);
+            Write((m.Parameters.Count > 0 ? ", " : "") + "System.AsyncCallback callback, object asyncState)\r\n        {\r\n            return base.Channel.Begin");
             WriteValue(name);
             Write("(");
-            WriteValue(z.Arguments);
-            Write((z.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n\r\n");
+            WriteValue(m.Arguments);
+            Write((m.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n\r\n");
             Write("        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]\r\n        ");
-            WriteValue(z.ReturnType);
+            WriteValue(m.ReturnType);
             Write(" ");
-            WriteValue(y.Name);
+            WriteValue(i.Name);
             Write(".End");
             WriteValue(name);
             Write("(System.IAsyncResult result)\r\n        {\r\n            ");
-            if (z.ReturnType != "void")
+            if (m.ReturnType != "void")
             {
                 Write(" return ");
             }
@@ -193,43 +193,43 @@ namespace WcfClientTemplates.Templates
             Write("(result);\r\n        }\r\n\r\n");
         }
 
-        private void WriteOnBeginEnd(Interface y, Method z)
+        private void WriteOnBeginEnd(Interface i, Method m)
         {
-            var name = z.OverloadedName;
-            int aa;
+            var name = m.OverloadedName;
+            int index;
 
             Write("        private System.IAsyncResult OnBegin");
             WriteValue(name);
             Write("(object[] inValues, System.AsyncCallback callback, object asyncState)\r\n        {\r\n            ");
-            for (aa = 0; aa < z.Parameters.Count; aa++)
+            for (index = 0; index < m.Parameters.Count; index++)
             {
                 Write("            ");
-                WriteValue(z.Parameters[aa].Type);
+                WriteValue(m.Parameters[index].Type);
                 Write(" ");
-                WriteValue(z.Parameters[aa].Name);
+                WriteValue(m.Parameters[index].Name);
                 Write(" = ((");
-                WriteValue(z.Parameters[aa].Type);
+                WriteValue(m.Parameters[index].Type);
                 Write(")(inValues[");
-                WriteValue(aa.ToString());
+                WriteValue(index.ToString());
                 Write("]));\r\n            ");
             }
             Write("\r\n            return ((");
-            WriteValue(y.Name);
+            WriteValue(i.Name);
             Write(")(this)).Begin");
             WriteValue(name);
             Write("(");
-            WriteValue(z.Arguments);
-            Write((z.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n    \r\n");
+            WriteValue(m.Arguments);
+            Write((m.Parameters.Count > 0 ? ", " : "") + "callback, asyncState);\r\n        }\r\n    \r\n");
 
             Write("        private object[] OnEnd");
             WriteValue(name);
             Write("(System.IAsyncResult result)\r\n        {\r\n            ");
-            if (z.ReturnType != "void")
+            if (m.ReturnType != "void")
             {
                 Write("            ");
-                WriteValue(z.ReturnType);
+                WriteValue(m.ReturnType);
                 Write(" retVal = ((");
-                WriteValue(y.Name);
+                WriteValue(i.Name);
                 Write(")(this)).End");
                 WriteValue(name);
                 Write("(result);\r\n            return new object[] {\r\n                    retVal};\r\n            ");
@@ -237,7 +237,7 @@ namespace WcfClientTemplates.Templates
             else
             {
                 Write("            ((");
-                WriteValue(y.Name);
+                WriteValue(i.Name);
                 Write(")(this)).End");
                 WriteValue(name);
                 Write("(result);\r\n            return null;\r\n            ");
@@ -245,9 +245,9 @@ namespace WcfClientTemplates.Templates
             Write("\r\n        }\r\n\r\n");
         }
 
-        private void WriteOnCompleted(Method z)
+        private void WriteOnCompleted(Method m)
         {
-            var name = z.OverloadedName;
+            var name = m.OverloadedName;
 
             Write("        private void On");
             WriteValue(name);
@@ -260,21 +260,21 @@ namespace WcfClientTemplates.Templates
             Write("EventArgs(e.Results, e.Error, e.Cancelled, e.UserState));\r\n            }\r\n        }\r\n    }\r\n\r\n");
         }
 
-        private void WriteEventArgs(Method z)
+        private void WriteEventArgs(Method m)
         {
-            var name = z.OverloadedName;
+            var name = m.OverloadedName;
 
             Write("    public class ");
             WriteValue(name);
             Write("EventArgs : System.ComponentModel.AsyncCompletedEventArgs\r\n    {\r\n        private object[] results = null;\r\n\r\n        public ");
             WriteValue(name);
             Write("EventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :\r\n            base(exception, cancelled, userState)\r\n        {\r\n            this.results = results;\r\n        }\r\n        ");
-            if (z.ReturnType != "void")
+            if (m.ReturnType != "void")
             {
                 Write("        \r\n        public ");
-                WriteValue(z.ReturnType);
+                WriteValue(m.ReturnType);
                 Write(" Result\r\n        {\r\n            get\r\n            {\r\n                base.RaiseExceptionIfNecessary();\r\n                return ((");
-                WriteValue(z.ReturnType);
+                WriteValue(m.ReturnType);
                 Write(")(this.results[0]));\r\n            }\r\n        }\r\n        ");
             }
             Write("\t\r\n\t}\r\n\r\n\t\t");

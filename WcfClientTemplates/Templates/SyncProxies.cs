@@ -9,28 +9,28 @@ namespace WcfClientTemplates.Templates
     [System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.TextTemplating", "10.0.0.0")]
     public class SyncProxies : Proxies
     {
-        protected override void WriteOperations(Interface y)
+        protected override void WriteOperations(Interface i)
         {
             Write("\r\n    public partial class ");
-            WriteClassDeclaration(y);
+            WriteClassDeclaration(i);
             Write("\r\n    {\r\n");
-            foreach (Method z in y.Methods)
+            foreach (Method m in i.Methods)
             {
                 Write("        public ");
-                WriteValue(z.ReturnType);
+                WriteValue(m.ReturnType);
                 Write(" ");
-                WriteValue(z.OverloadedName);
+                WriteValue(m.OverloadedName);
                 Write("(");
-                WriteValue(z.ParametersAsString);
+                WriteValue(m.ParametersAsString);
                 Write(")\r\n        {\r\n            ");
-                if (z.ReturnType != "void")
+                if (m.ReturnType != "void")
                 {
                     Write("return ");
                 }
                 Write("base.Channel.");
-                WriteValue(z.OverloadedName);
+                WriteValue(m.OverloadedName);
                 Write("(");
-                WriteValue(z.Arguments);
+                WriteValue(m.Arguments);
                 Write(");\r\n        }\r\n\r\n");
             }
             Write("    }\r\n");

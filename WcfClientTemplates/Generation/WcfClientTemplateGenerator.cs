@@ -240,7 +240,7 @@ namespace WcfClientTemplates.Generation
         {
             // These four actions write four separate files and can run in parallel; their order
             // here does not matter.
-            Action[] generacionActions = new Action[]
+            Action[] generationActions = new Action[]
             {
                 new Action(() => GenerateAsyncContracts()),
                 new Action(() => GenerateAsyncProxies()),
@@ -248,13 +248,13 @@ namespace WcfClientTemplates.Generation
                 new Action(() => GenerateSyncProxies()),
             };
 
-            Task[] generationTasks = new Task[generacionActions.Length];
+            Task[] generationTasks = new Task[generationActions.Length];
 
             for (int i = 0; i < generationTasks.Length; i++)
             {
                 // Both Generate and StartGenerationTasks make a fresh source before this, so only a
                 // Cancel of the current run cancels these tasks.
-                generationTasks[i] = Task.Factory.StartNew(generacionActions[i], cancellationTokenSource != null ? cancellationTokenSource.Token : CancellationToken.None);
+                generationTasks[i] = Task.Factory.StartNew(generationActions[i], cancellationTokenSource != null ? cancellationTokenSource.Token : CancellationToken.None);
             }
 
             return generationTasks;
@@ -293,8 +293,7 @@ namespace WcfClientTemplates.Generation
 
                 // The usings are produced after the namespace loop but written first, so the file
                 // always begins with them.
-                string lastChunk = usingsTextFunc();
-                fileChunks[0] = lastChunk;
+                fileChunks[0] = usingsTextFunc();
 
                 string fullPath = Path.Combine(configuration.GenerationFolder, fileName);
 
@@ -335,17 +334,11 @@ namespace WcfClientTemplates.Generation
             OnProgress("Generating Async Contracts.");
             GenerateFile(i =>
                 {
-                    var templateAsyncContractsText = new Interfaces { Namespaces = new Namespace[] { namespaces[i] } };
-                    var codeGetAsyncContractsText = templateAsyncContractsText.TransformText();
-
-                    return codeGetAsyncContractsText;
+                    return new Interfaces { Namespaces = new Namespace[] { namespaces[i] } }.TransformText();
                 },
                 () =>
                 {
-                    var templateUsingContractText = new InterfacesUsings { SpecificUsings = configuration.SpecificUsings };
-                    var codeUsingContractText = templateUsingContractText.TransformText();
-
-                    return codeUsingContractText;
+                    return new InterfacesUsings { SpecificUsings = configuration.SpecificUsings }.TransformText();
                 },
                 configuration.AsyncContractsFileName,
                 configuration.AsyncDestinationProjects
@@ -360,17 +353,11 @@ namespace WcfClientTemplates.Generation
             OnProgress("Generating Async Proxies.");
             GenerateFile(i =>
                 {
-                    var templateProxiesText = new Proxies { Namespaces = new Namespace[] { namespaces[i] } };
-                    var codeProxiesText = templateProxiesText.TransformText();
-
-                    return codeProxiesText;
+                    return new Proxies { Namespaces = new Namespace[] { namespaces[i] } }.TransformText();
                 },
                 () =>
                 {
-                    var templateUsingProxiesText = new ProxiesUsings { Namespaces = namespaces, SpecificUsings = configuration.SpecificUsings };
-                    var codeUsingProxiesText = templateUsingProxiesText.TransformText();
-
-                    return codeUsingProxiesText;
+                    return new ProxiesUsings { Namespaces = namespaces, SpecificUsings = configuration.SpecificUsings }.TransformText();
                 },
                 configuration.AsyncProxiesFileName,
                 configuration.AsyncDestinationProjects
@@ -385,15 +372,11 @@ namespace WcfClientTemplates.Generation
             OnProgress("Generating Sync Contracts.");
             GenerateFile(i =>
             {
-                var templateSyncContractsText = new SyncInterfaces { Namespaces = new Namespace[] { namespaces[i] } };
-                var codeSyncContractsText = templateSyncContractsText.TransformText();
-                return codeSyncContractsText;
+                return new SyncInterfaces { Namespaces = new Namespace[] { namespaces[i] } }.TransformText();
             },
             () =>
             {
-                var templateUsingContractText = new InterfacesUsings { SpecificUsings = configuration.SpecificUsings };
-                var codeUsingContractText = templateUsingContractText.TransformText();
-                return codeUsingContractText;
+                return new InterfacesUsings { SpecificUsings = configuration.SpecificUsings }.TransformText();
             },
             configuration.SyncContractsFileName,
             configuration.SyncDestinationProjects);
@@ -407,15 +390,11 @@ namespace WcfClientTemplates.Generation
             OnProgress("Generating Sync Proxies.");
             GenerateFile(i =>
             {
-                var templateProxiesText = new SyncProxies { Namespaces = new Namespace[] { namespaces[i] } };
-                var codeProxiesText = templateProxiesText.TransformText();
-                return codeProxiesText;
+                return new SyncProxies { Namespaces = new Namespace[] { namespaces[i] } }.TransformText();
             },
             () =>
             {
-                var templateUsingProxiesText = new ProxiesUsings { Namespaces = namespaces, SpecificUsings = configuration.SpecificUsings };
-                var codeUsingProxiesText = templateUsingProxiesText.TransformText();
-                return codeUsingProxiesText;
+                return new ProxiesUsings { Namespaces = namespaces, SpecificUsings = configuration.SpecificUsings }.TransformText();
             },
             configuration.SyncProxiesFileName,
             configuration.SyncDestinationProjects);

@@ -27,10 +27,10 @@ namespace WcfClientTemplates.Templates
         public override string TransformText()
         {
             Write("\r\n#region Using directives\r\n\r\nusing System;\r\nusing System.ServiceModel;\r\n");
-            foreach (Namespace i in Namespaces)
+            foreach (Namespace n in Namespaces)
             {
                 Write("using ");
-                Write(ToStringHelper.ToStringWithCulture(i.ClientInterfaceName));
+                Write(ToStringHelper.ToStringWithCulture(n.ClientInterfaceName));
                 Write(";\r\n");
             }
             Write("\r\n");
