@@ -20,8 +20,6 @@ using Dralemex.Code.Contracts.Generation;
 
 using Dralemex.Code.Model;
 
-//FOR UNLOADING APPDOMAIN
-
 using System.ServiceModel;
 using Dralemex.Code.Contracts.Inspection;
 using System.Threading;
@@ -80,12 +78,11 @@ namespace WcfCGServices.Library
         {   
             get 
             { 
-                string path = InspectorFolderPath; 
-                return path; 
+                return InspectorFolderPath; 
             } 
         }
 
-        private Dralemex.Code.Contracts.Inspection.IOperationContractInspector CreateInspector(string contractsAssemblyPath, string inspectorTypeName, string inspectorAssemblyFileName)
+        private IOperationContractInspector CreateInspector(string contractsAssemblyPath, string inspectorTypeName, string inspectorAssemblyFileName)
         {
             string inspectorFolderFullPath = ContractsInspectorAppDomainCodeBase;
             string inspectorFullPath = Path.Combine(inspectorFolderFullPath, inspectorAssemblyFileName);
@@ -99,13 +96,9 @@ namespace WcfCGServices.Library
 
             AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;
 
-            //CREATE BOOTER
             AssemblyName name = AssemblyName.GetAssemblyName(inspectorFullPath);
 
-            Dralemex.Code.Contracts.Inspection.IOperationContractInspector value = (Dralemex.Code.Contracts.Inspection.IOperationContractInspector)contractInspectorAppDomain.CreateInstanceFromAndUnwrap(inspectorFullPath, inspectorTypeName, false, BindingFlags.Default, null, new object[] { contractsAssemblyPath }, null, null);
-
-
-            return value;
+            return (IOperationContractInspector)contractInspectorAppDomain.CreateInstanceFromAndUnwrap(inspectorFullPath, inspectorTypeName, false, BindingFlags.Default, null, new object[] { contractsAssemblyPath }, null, null);
         }
 
         private Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
@@ -120,8 +113,7 @@ namespace WcfCGServices.Library
             if (File.Exists(assemblyInspectorFullPath))
                 assemblyName = AssemblyName.GetAssemblyName(assemblyInspectorFullPath);
 
-            Assembly requestedAssembly = ((AppDomain)sender).Load(assemblyName);
-            return requestedAssembly;
+            return ((AppDomain)sender).Load(assemblyName);
         }
 
         private AppDomain contractInspectorAppDomain = null;
@@ -161,7 +153,6 @@ namespace WcfCGServices.Library
             var response = new GenerationResponse();
             if (ValidateRequest(request))
             {
-                // moveRequestFileToTempFolder
                 string tempPath = Path.Combine(TempFolder, PackageFolderPrefix + Path.GetRandomFileName());
                 string assemblyFilePath = Path.Combine(tempPath, request.Arguments.ContractsAssemblyFileName);
                 if (!IsPathInsideFolder(assemblyFilePath, tempPath))
@@ -195,12 +186,10 @@ namespace WcfCGServices.Library
                     destinationStream.Close();
                 }
                 
-                // unzipAssemblyFiles
                 UnpackAssemblies(receivedPackagePath, tempPath);
                 
                 
                 
-                // generateSource
                 IOperationContractInspector contractInspector = null;
                 Dictionary<string, Namespace> namespaces;
                 try
@@ -234,14 +223,12 @@ namespace WcfCGServices.Library
                 };
 
                 TemplateGenerator.Configuration = WcfClientGenerator.Model.Common.SerializationManager.XmlSerializeString(config);
-                var generated = TemplateGenerator.Generate();
+                TemplateGenerator.Generate();
 
 
-                //package files
                 string proxiesPackagePath = Path.Combine(tempPath, ProxiesPackageFileName);
                 PackResult(tempPath, proxiesPackagePath);
 
-                //responseDelivering
                 proxiesPackageStream = File.OpenRead(proxiesPackagePath);
                 response.ResponseData = proxiesPackageStream;
             }
