@@ -556,15 +556,13 @@ namespace WcfClientGenerator.UI.ViewModel
             };
             // Wraps the Begin/End pair. The task faults if EndGenerateProxies throws; otherwise
             // its result is the returned stream, which the caller disposes.
-            var task = Task<Stream>.Factory.FromAsync(
+            return Task<Stream>.Factory.FromAsync(
                 client.BeginGenerateProxies,
                 client.EndGenerateProxies,
                 generationArguments,
                 packageStream,
                 null
                 );
-
-            return task;
         }
 
         private void AddFilesToProjects(string destinationFolder)
@@ -641,8 +639,7 @@ namespace WcfClientGenerator.UI.ViewModel
             binding.TransferMode = System.ServiceModel.TransferMode.Streamed;
 
             var address = new System.ServiceModel.EndpointAddress(this.config.GeneratorServiceUrl);
-            var client = new WCGServiceClient(binding, address);
-            return client;
+            return new WCGServiceClient(binding, address);
         }
 
         private void StartLocalGenerationProcess(string assemblyPath)
@@ -702,7 +699,7 @@ namespace WcfClientGenerator.UI.ViewModel
 
             // The contracts assembly path is the only constructor argument. Calls on the returned
             // object cross the domain boundary.
-            IOperationContractInspector inspector = (IOperationContractInspector)this.contractInspectorAppDomain.CreateInstanceFromAndUnwrap(
+            return (IOperationContractInspector)this.contractInspectorAppDomain.CreateInstanceFromAndUnwrap(
                 assemblyPath
                 , inspectorTypeName
                 , false
@@ -714,7 +711,6 @@ namespace WcfClientGenerator.UI.ViewModel
                 , null
                 , null
             );
-            return inspector;
         }
 
         private System.Reflection.Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
@@ -728,16 +724,14 @@ namespace WcfClientGenerator.UI.ViewModel
             if (File.Exists(path))
                 name = AssemblyName.GetAssemblyName(path);
 
-            var assembly = ((AppDomain)sender).Load(name);
-            return assembly;
+            return ((AppDomain)sender).Load(name);
         }
 
         private string ContractsInspectorAppDomainCodeBase
         {
             get
             {
-                var codeBase = Path.GetDirectoryName(this.GetType().Assembly.Location);
-                return codeBase;
+                return Path.GetDirectoryName(this.GetType().Assembly.Location);
             }
         }
         private AppDomain contractInspectorAppDomain = null;
@@ -839,7 +833,7 @@ namespace WcfClientGenerator.UI.ViewModel
                     var generatedFiles = e.GeneratedFiles.Values.SelectMany(gf => gf.Select(f => f.FileName)).Distinct().ToList();
                     this.CloseOpenFiles(generatedFiles);
 
-                    this.synchronizationContext.Send(Q =>
+                    this.synchronizationContext.Send(state =>
                         {
                             this.AddFilesToProjects(generatedFiles);
                         }, null);
