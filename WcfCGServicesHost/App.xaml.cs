@@ -11,8 +11,7 @@ namespace WcfCGServicesHost {
 
         private string TempFolder {
             get {
-                string tempFolder = ConfigurationManager.AppSettings["TempFolder"];
-                return tempFolder;
+                return ConfigurationManager.AppSettings["TempFolder"];
             }
         }
 

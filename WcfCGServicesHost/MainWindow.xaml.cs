@@ -197,8 +197,7 @@ namespace WcfCGServicesHost {
         /// </summary>
         /// <param name="imageUri">The image URI.</param>
         private void ShowStatusImage(string imageUri) {
-            BitmapImage image = new BitmapImage(new Uri(imageUri));
-            this.imgProgress.Source = image;
+            this.imgProgress.Source = new BitmapImage(new Uri(imageUri));
         }
 
         /// <summary>
