@@ -16,8 +16,8 @@ namespace WcfClientGenerator.UI.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             ProcessStatus currentStatus = (ProcessStatus)value;
-            ProcessStatus tagetStatus = (ProcessStatus)Enum.Parse(typeof(ProcessStatus), parameter.ToString());
-            return currentStatus == tagetStatus ? Visibility.Visible : Visibility.Collapsed;
+            ProcessStatus targetStatus = (ProcessStatus)Enum.Parse(typeof(ProcessStatus), parameter.ToString());
+            return currentStatus == targetStatus ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
