@@ -196,7 +196,7 @@ namespace WcfClientGenerator.UI.ViewModel
                                 };
 
                                 // Attends configuration acceptance event.
-                                viewModel.ConfigurationChanged += (EventHandler<WcfClientGeneratorConfigEventArgs>)((sender, e) =>
+                                viewModel.ConfigurationChanged += (sender, e) =>
                                     {
                                         // Executes on configuration accept.
                                         WcfClientGeneratorConfig.Save(e.WcfClientGeneratorConfig);
@@ -205,7 +205,7 @@ namespace WcfClientGenerator.UI.ViewModel
                                         // CurrentConfiguration index.
                                         Configuration = e.WcfClientGeneratorConfig;
                                         ChangeSelectedConfiguration();
-                                    });
+                                    };
 
                                 // ShowDialog blocks until the editor closes, so
                                 // ConfigurationChanged fires while the dialog is still open.
@@ -225,7 +225,7 @@ namespace WcfClientGenerator.UI.ViewModel
             get
             {
                 if (closeCommand == null)
-                    closeCommand = new DelegatingCommand((Action)(() =>
+                    closeCommand = new DelegatingCommand(() =>
                         {
                             // isClosed makes the save-and-close run once even if the command is
                             // invoked again, for example by a second close gesture.
@@ -237,7 +237,7 @@ namespace WcfClientGenerator.UI.ViewModel
                                 Close();
                                 isClosed = true;
                             }
-                        }), (Func<bool>)(() => true));
+                        }, () => true);
 
                 return closeCommand;
             }
@@ -263,7 +263,7 @@ namespace WcfClientGenerator.UI.ViewModel
 	                  				// Any exception from building or showing the generation window
 	                  				// is reported in a message box instead of escaping the
 	                  				// command.
-	                  				bool? r = new CodeGenerationWindow(SelectedConfiguration, applicationObject) { Owner = ownerWindow }.ShowDialog();
+	                  				new CodeGenerationWindow(SelectedConfiguration, applicationObject) { Owner = ownerWindow }.ShowDialog();
 	                  			}
 	                  			catch (Exception exc)
 	                  			{
